@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Active : MonoBehaviour {
+	public GameObject NoNetworkPanel;
+	/// <summary>
+	/// Shows the no-network panel and drops a pending shield action so it is not applied later.
+	/// </summary>
+	public void Activate(){
+		NoNetworkPanel.SetActive(true);
+		if(global::Inventory.Instance().action.Equals("shield"))
+		{
+			global::Inventory.Instance().action = string.Empty;
+		}
+	} 
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using System;
+using Tapjoy;
+
+public class LoginManager : MonoBehaviour {
+	
+	public void LogOut() {
+		if (Application.loadedLevelName.Equals ("wheeloffortune")) {
+			Back.Reset ();
+			GameManager.Instance ().DisplayAds ();
+		}
+        PlayerPrefs.SetString("AAID", string.Empty);
+        Application.LoadLevel("mainmenu");
+	}
+}

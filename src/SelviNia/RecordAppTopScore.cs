@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace SelviNia
+{
+    public class RecordAppTopScore
+    {
+        public RecordAppTopScore()
+        {
+        }
+
+
+        public List<AppTopScore> record { get; set; }
+    }
+}

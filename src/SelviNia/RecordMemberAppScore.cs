@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace SelviNia
+{
+    public class RecordMemberAppScore
+    {
+        public RecordMemberAppScore()
+        {
+        }
+
+
+        public List<MemberAppScore> record { get; set; }
+    }
+}

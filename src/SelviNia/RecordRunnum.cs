@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace SelviNia
+{
+    public class RecordRunnum
+    {
+        public RecordRunnum()
+        {
+        }
+
+
+        public List<Runnum> record { get; set; }
+    }
+}
