@@ -1,0 +1,4 @@
+namespace SelviNia
+{
+	public delegate void DrabeRaDelegate(AAResult result);
+}
