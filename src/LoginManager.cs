@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Tapjoy;
 
 public class LoginManager : MonoBehaviour {
 	

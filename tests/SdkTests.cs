@@ -145,7 +145,7 @@ public class SdkTests : IDisposable
         Assert.Equal("Success", Call(cb => DrabeRa.Instance.submitMemberCategoryStatus("app", unlocked, cb)).value["Status"]);
         var rows = ((RecordMemberCategory)Call(cb => DrabeRa.Instance.retrieveMemberCategoryStatus("app", cb)).value["MemberCategory"]).record;
         Assert.Equal(new[] { "0Unlock", "3Unlock" }, rows.Select(r => r.category).OrderBy(c => c));
-        Assert.Empty(Call(cb => DrabeRa.Instance.retrieveMemberCategoryStatus("other", cb)).value.Where(v => v.Key == "MemberCategory"));
+        Assert.DoesNotContain("MemberCategory", Call(cb => DrabeRa.Instance.retrieveMemberCategoryStatus("other", cb)).value.Keys);
     }
 
     [Fact]

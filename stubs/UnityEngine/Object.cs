@@ -56,6 +56,11 @@ namespace UnityEngine
             return original is Component ? copy.GetComponent(original.GetType()) : copy;
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return EngineHost.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+        }
+
         public static T FindObjectOfType<T>() where T : Object
         {
             return EngineHost.AllObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).FirstOrDefault(x => x != null);
