@@ -20,6 +20,12 @@ public class FbSetup : MonoBehaviour {
 		SPFacebook.instance.OnAuthCompleteAction += OnLoggedIn;
 	}
 
+	void OnDestroy () {
+		if (fbSetup == this) {
+			SPFacebook.instance.OnAuthCompleteAction -= OnLoggedIn;
+		}
+	}
+
 	public static FbSetup Instance () {
 		return fbSetup;
 	}

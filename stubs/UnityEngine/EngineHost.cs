@@ -27,9 +27,10 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
-        // Forgets every object, scene change, timer and clock: a new run of the player.
+        // Destroys every object and forgets scene changes, timers and the clock: a new run of the player.
         public static void Reset()
         {
+            foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
             objects.Clear(); destroyQueue.Clear(); timers.Clear();
             pendingScene = null; pendingOperation = null; quitRequested = false; loadedScene = ""; frameCount = 0;
             Time.time = 0; Time.timeScale = 1; Time.deltaTime = 0;
@@ -122,7 +123,10 @@ namespace UnityEngine
             if (m == null) return false;
             try
             {
-                object r = m.Invoke(b, m.GetParameters().Length == 1 ? new[] { value } : null);
+                ParameterInfo[] ps = m.GetParameters();
+                if (ps.Length == 1 && value != null && !ps[0].ParameterType.IsInstanceOfType(value))
+                    value = ps[0].ParameterType.IsEnum ? Enum.Parse(ps[0].ParameterType, value.ToString()) : Convert.ChangeType(value, ps[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
+                object r = m.Invoke(b, ps.Length == 1 ? new[] { value } : null);
                 if (r is System.Collections.IEnumerator routine) b.Begin(routine, name);
             }
             catch (TargetInvocationException e) { Debug.LogError(b.GetType().Name + "." + name + ": " + e.InnerException); }
@@ -183,6 +187,8 @@ namespace UnityEngine
                 pendingScene = null;
                 LoadScene(name);
                 if (op != null) op.isDone = true;
+                foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
+                destroyQueue.Clear();
             }
         }
 
