@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using SelviNia;
+using UnityEngine;
+using Xunit;
+
+// Starts the game as the example host does: REST stand-in on a free port, fresh PlayerPrefs,
+// the six scenes registered and the main menu loaded.
+public class Host : IDisposable
+{
+    public readonly DreamFactory.Server server = new DreamFactory.Server(Config.SESSION_EMAIL, Config.SESSION_PASSWORD);
+
+    public Host()
+    {
+        EngineHost.Reset();
+        PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "wheel-" + Guid.NewGuid() + ".prefs");
+        server.Start(0);
+        Config.DF_REST_URL = "http://127.0.0.1:" + server.Port + "/rest";
+        Scenes.serverUrl = "http://127.0.0.1:" + server.Port + "/";
+        ServiceInit.session = null;
+        ServiceInit.member = null;
+        SPFacebook.instance.Logout();
+        Back.Reset();
+        nameselect.player1_name = nameselect.player2_name = nameselect.player3_name = string.Empty;
+        UnityEngine.Random.InitState(7);
+        Scenes.Register();
+        EngineHost.LoadScene("mainmenu");
+        EngineHost.Frame();
+    }
+
+    public void Dispose()
+    {
+        server.Stop();
+        EngineHost.Reset();
+        File.Delete(PlayerPrefs.path);
+    }
+
+    public static string Scene { get { return Application.loadedLevelName; } }
+
+    public static void Call(string name, string method, object arg = null)
+    {
+        Assert.True(EngineHost.Send(name, method, arg), "no active " + name);
+        EngineHost.Frame();
+    }
+
+    public static void Until(Func<bool> condition, string what)
+    {
+        Assert.True(EngineHost.RunUntil(condition), "never: " + what);
+        EngineHost.Frame();
+    }
+
+    public static string Text(string name)
+    {
+        GameObject g = GameObject.Find(name);
+        Assert.True(g != null, "no active " + name);
+        return g.GetComponent<TextMesh>()?.text ?? g.GetComponent<UnityEngine.UI.Text>()?.text ?? g.GetComponent<UnityEngine.UI.InputField>().text;
+    }
+
+    // A returning player: avatar and name saved, today's bonus spun.
+    public static void Returning(float gold = 0)
+    {
+        PlayerPrefs.SetString("playerAvatar", "M01");
+        PlayerPrefs.SetString("name", "Ann");
+        PlayerPrefs.SetString("sysTime", DateTime.Now.ToString());
+        PlayerPrefs.SetInt("DailyBonusSpinned", 1);
+        PlayerPrefs.SetFloat("gold", gold);
+    }
+
+    // From the main menu into a round of the given category, as the menus lead there.
+    public static void ToRound(int category = 0, float gold = 0)
+    {
+        Returning(gold);
+        PlayerPrefs.SetInt(category + "Unlock", 1);
+        Load.Instance().CheckLoadScene("CheckScene");
+        Until(() => Scene == "CategoryScene", "category scene");
+        Call("Navigation", "Clicked", category);
+        Until(() => Scene == "wheeloffortune", "round");
+        EngineHost.Frame();
+    }
+}
