@@ -27,10 +27,9 @@ public class AI : MonoBehaviour {
 		// Index 0 is never assigned here; PickConsonant indexes this array by
 		// Player.currentPlayer, so the array must exist before any computer turn.
 		AIDifficulty=new int[3];
-		// Random.Range with int arguments excludes the upper bound, so Range(0,1) always returns 0
-		// and both computer slots get difficulty 0.
-		AIDifficulty[1]=Random.Range(0,1);
-		AIDifficulty[2]=Random.Range(0,1);
+		// Random.Range with int arguments excludes the upper bound, so Range(0,2) returns 0 or 1.
+		AIDifficulty[1]=Random.Range(0,2);
+		AIDifficulty[2]=Random.Range(0,2);
 		Debug.Log ("singlePlayer"+singlePlayer);
 		Debug.Log ("player1turn"+player1turn);
 		Debug.Log ("computer2turn"+computer2turn);

@@ -37,7 +37,7 @@ public class CallStateBridge : MonoBehaviour {
 		}
 	}
 			
-	public void OnCallStateChange(string state) {
+	public void OnCallStateChanged(string state) {
 		Debug.Log ("call status: " + state);
 	}
 			

@@ -36,6 +36,7 @@ public class LanguageSetting : MonoBehaviour
 			}
 		else{
 			text.text = Malay_1;
+            objectTransform.anchoredPosition = new UnityEngine.Vector2(malay_posX, malay_posY);
 			}
 	}
 }

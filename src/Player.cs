@@ -73,9 +73,8 @@ public class Player : MonoBehaviour {
         {
             if (nameselect.player3_name == string.Empty)
             {
-                // Random.Range with int bounds excludes the upper bound, so this always yields 0
-                // and the third opponent always uses the male list.
-                int gender = Random.Range(0, 1);
+                // Random.Range with int bounds excludes the upper bound, so (0, 2) gives 0 or 1.
+                int gender = Random.Range(0, 2);
                 allPlayersName[2].text = GenerateName(gender);
                 allPlayersAvatar[2].sprite = GenerateAvatar(gender);
             }

@@ -171,7 +171,7 @@ namespace UnityEngine
 
         internal GameObject Clone(Transform parent)
         {
-            GameObject copy = new GameObject(name) { tag = tag, active = active };
+            GameObject copy = new GameObject(name, transform.GetType()) { tag = tag, active = active };
             copy.transform.parent = parent;
             copy.transform.CopyFrom(transform);
             foreach (Component c in components.Where(c => !(c is Transform)))

@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The four mended slips, each through the scenes the start builds.
+public class SlipTests : IDisposable
+{
+    readonly Host host = new Host();
+    public void Dispose() { host.Dispose(); }
+
+    [Fact]
+    public void ThePhonesCallbackReachesTheBridge()
+    {
+        TextWriter error = Console.Error;
+        StringWriter log = new StringWriter();
+        Console.SetError(log);
+        try { Device.CallStatus(2); }
+        finally { Console.SetError(error); Device.CallStatus(0); }
+        Assert.Contains("call status: 2", log.ToString());
+        Assert.DoesNotContain("has no receiver", log.ToString());
+    }
+
+    // Seeded rounds of three players: what each round gave.
+    static List<T> Rounds<T>(Func<T> read)
+    {
+        Host.ToRound();
+        var seen = new List<T>();
+        for (int seed = 0; seed < 12; seed++)
+        {
+            nameselect.numberPlayers = 3;
+            UnityEngine.Random.InitState(seed);
+            Back.Reset();
+            Application.LoadLevel("wheeloffortune");
+            EngineHost.RunFrames(3);
+            seen.Add(read());
+        }
+        return seen;
+    }
+
+    [Fact]
+    public void TheThirdComputerCanBeFemale()
+    {
+        var genders = Rounds(() => GameObject.Find("Avatar3").GetComponent<SpriteRenderer>().sprite.name[0]);
+        Assert.Equal(new HashSet<char> { 'M', 'F' }, new HashSet<char>(genders));
+    }
+
+    [Fact]
+    public void BothComputerDifficultiesAppear()
+    {
+        var difficulties = Rounds(() => AI.AIDifficulty[1] * 2 + AI.AIDifficulty[2]);
+        Assert.Equal(new HashSet<int> { 0, 1, 2, 3 }, new HashSet<int>(difficulties));
+    }
+
+    [Fact]
+    public void MalayTextTakesTheMalayPosition()
+    {
+        GameObject title = GameObject.Find("Title");
+        Assert.Equal("Spin the wheel, solve the puzzle", title.GetComponent<Text>().text);
+        Assert.Equal(120f, title.GetComponent<RectTransform>().anchoredPosition.y);
+
+        GameObject.Find("ChooseLanguage").GetComponent<ChooseLanguage>().Language_BM = true;
+        EngineHost.Frame();
+        GameObject malay = UnityEngine.Object.Instantiate(title);
+        EngineHost.Frame();
+        Assert.Equal("Putar roda, selesaikan teka-teki", malay.GetComponent<Text>().text);
+        Assert.Equal(100f, malay.GetComponent<RectTransform>().anchoredPosition.y);
+    }
+}
