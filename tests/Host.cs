@@ -8,6 +8,7 @@ using Xunit;
 // the six scenes registered and the main menu loaded.
 public class Host : IDisposable
 {
+    static readonly string original = Resources.root;
     public readonly DreamFactory.Server server = new DreamFactory.Server(Config.SESSION_EMAIL, Config.SESSION_PASSWORD);
 
     public Host()
@@ -33,6 +34,8 @@ public class Host : IDisposable
         server.Stop();
         EngineHost.Reset();
         File.Delete(PlayerPrefs.path);
+        if (Resources.root != original) Directory.Delete(Resources.root, true);
+        Resources.root = original;
     }
 
     public static string Scene { get { return Application.loadedLevelName; } }
@@ -54,6 +57,20 @@ public class Host : IDisposable
         GameObject g = GameObject.Find(name);
         Assert.True(g != null, "no active " + name);
         return g.GetComponent<TextMesh>()?.text ?? g.GetComponent<UnityEngine.UI.Text>()?.text ?? g.GetComponent<UnityEngine.UI.InputField>().text;
+    }
+
+    // Rounds of the category play this phrase, from a copy of Resources/.
+    public static void Phrase(string category, string phrase)
+    {
+        string copy = Path.Combine(Path.GetTempPath(), "wheel-resources-" + Guid.NewGuid());
+        foreach (string file in Directory.GetFiles(Resources.root, "*", SearchOption.AllDirectories))
+        {
+            string target = Path.Combine(copy, Path.GetRelativePath(Resources.root, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(file, target);
+        }
+        File.WriteAllText(Path.Combine(copy, "Phrases", category + ".txt"), phrase);
+        Resources.root = copy;
     }
 
     // A returning player: avatar and name saved, today's bonus spun.
