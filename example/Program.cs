@@ -21,6 +21,7 @@ public static class Program
         Scenes.serverUrl = new Uri(new Uri(SelviNia.Config.DF_REST_URL), "/").ToString();
         Scenes.Register();
         EngineHost.LoadScene("mainmenu");
+        EngineHost.Frame();
         Console.WriteLine("scene: mainmenu (type commands; 'show' prints the scene)");
         string line;
         while (!EngineHost.quitRequested && (line = Console.ReadLine()) != null)

@@ -77,7 +77,8 @@ public static class Scenes
         music.AddComponent<AudioSource>();
         music.AddComponent<Music>();
         Add<PushNot>("PushNot", music);
-        Add<CallStateBridge>("CallStateBridge", music);
+        CallStateBridge bridge = Add<CallStateBridge>("CallStateBridge", music);
+        bridge.needPauseGame = bridge.needPauseAudio = true;
         Obj("AdmobManager").AddComponent<Singleton>().gameObject.AddComponent<GoogleMobileAdsManager>();
         Add<FbSetup>("FbSetup");
 
@@ -86,6 +87,7 @@ public static class Scenes
         inventory.AddComponent<Inventory>();
         Active networkPanel = Add<Active>("NetworkPanel", inventory);
         networkPanel.NoNetworkPanel = Obj("NoNetworkPanel", networkPanel.gameObject, false);
+        UIText("NoNetworkText", networkPanel.NoNetworkPanel, "No internet connection");
 
         GameObject network = Obj("Network");
         network.AddComponent<InternetChecker>().url = serverUrl;
@@ -264,6 +266,8 @@ public static class Scenes
         manager.buyShieldDialog = Obj("BuyShieldDialog", null, false);
         manager.winPanel = Obj("WinPanel", null, false);
         manager.losePanel = Obj("LosePanel", null, false);
+        UIText("BuyShieldText", manager.buyShieldDialog, "Bankrupt! Buy a shield to keep your gold?");
+        UIText("LoseText", manager.losePanel, "You lose!");
         ShareCopyButton share = Add<ShareCopyButton>("ShareCopyButton", manager.winPanel);
         share.txt = UIText("WinText", manager.winPanel, "I solved a puzzle on the wheel!");
         share.txtInput = Add<InputField>("ShareInput", manager.winPanel);

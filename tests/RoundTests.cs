@@ -30,7 +30,7 @@ public class RoundTests : IDisposable
     }
 
     // The wheel comes to rest with the named segment under the pointer, which then reads it.
-    static void Land(string segment)
+    public static void Land(string segment)
     {
         Transform wheel = GameObject.Find("Main Wheel").transform;
         int index = Enumerable.Range(0, wheel.childCount).First(i => wheel.GetChild(i).name == segment);
