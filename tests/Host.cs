@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using SelviNia;
 using UnityEngine;
 using Xunit;
@@ -71,6 +72,17 @@ public class Host : IDisposable
         }
         File.WriteAllText(Path.Combine(copy, "Phrases", category + ".txt"), phrase);
         Resources.root = copy;
+    }
+
+    // The wheel comes to rest with the named segment under the pointer, which then reads it.
+    public static void Land(string segment)
+    {
+        Transform wheel = GameObject.Find("Main Wheel").transform;
+        int index = Enumerable.Range(0, wheel.childCount).First(i => wheel.GetChild(i).name == segment);
+        wheel.localRotation = Quaternion.Euler(0, 0, 360f * index / wheel.childCount);
+        wheel.GetComponent<Rigidbody2D>().angularVelocity = 0;
+        Pointer.firstSpin = Pointer.spinning = Pointer.hasRead = false;
+        EngineHost.Frame();
     }
 
     // A returning player: avatar and name saved, today's bonus spun.

@@ -29,17 +29,6 @@ public class RoundTests : IDisposable
         EngineHost.Frame();
     }
 
-    // The wheel comes to rest with the named segment under the pointer, which then reads it.
-    public static void Land(string segment)
-    {
-        Transform wheel = GameObject.Find("Main Wheel").transform;
-        int index = Enumerable.Range(0, wheel.childCount).First(i => wheel.GetChild(i).name == segment);
-        wheel.localRotation = Quaternion.Euler(0, 0, 360f * index / wheel.childCount);
-        wheel.GetComponent<Rigidbody2D>().angularVelocity = 0;
-        Pointer.firstSpin = Pointer.spinning = Pointer.hasRead = false;
-        EngineHost.Frame();
-    }
-
     [Fact]
     public void TheRoundIsSetUpForItsCategory()
     {
@@ -83,14 +72,14 @@ public class RoundTests : IDisposable
         Start("TOOT LOL", 0);
         string other = CreateTiles.word_con.First(c => !ShowAlphabets.used.Contains(c));
         int tiles = CreateTiles.word_to_solve.Count(c => c.ToString() == other.ToUpper());
-        Land("part03");
+        Host.Land("part03");
         Click(other);
         Assert.Equal(900 * tiles, Score(0));
         Assert.Equal(900f * tiles, PlayerPrefs.GetFloat("gold"));
         EngineHost.RunSeconds(1.1f);
         Assert.False(Hidden(other.ToUpper()[0]));
 
-        Land("part03");
+        Host.Land("part03");
         Click("z");
         Assert.Equal("There is no Z", Host.Text("MessageMainBar"));
         Assert.Equal(1, Player.currentPlayer);
@@ -169,7 +158,7 @@ public class RoundTests : IDisposable
     public void TheComputerPlaysUntilTheTurnComesBackOrItWins()
     {
         Start("TOOT LOL", 0);
-        Land("part03");
+        Host.Land("part03");
         Click("z");
         Host.Until(() => Player.currentPlayer == 0 || Shown("LosePanel"), "the computer's turn ending");
         Assert.True(Shown("LosePanel") ? Message.EndsWith(" wins!") : SetClickable.isEnable("Spin") || SetClickable.isEnable("Solve"));
@@ -235,7 +224,7 @@ public class RoundTests : IDisposable
     public void BankruptOpensTheShieldDialogWhoseDeclineLeavesNoGold()
     {
         Start("EAT OUT", 5000);
-        Land("part12a");
+        Host.Land("part12a");
         Assert.True(Shown("BuyShieldDialog"));
         Host.Call("GameManager", "DeclineShield");
         Assert.False(Shown("BuyShieldDialog"));
@@ -248,7 +237,7 @@ public class RoundTests : IDisposable
     {
         Start("TOOT LOL", 5000);
         PlayerPrefs.SetInt("shield", 1);
-        Land("part12b");
+        Host.Land("part12b");
         Assert.False(Shown("BuyShieldDialog"));
         Assert.Equal(0, PlayerPrefs.GetInt("shield"));
         Assert.Equal(5000f, PlayerPrefs.GetFloat("gold"));
@@ -259,7 +248,7 @@ public class RoundTests : IDisposable
     public void LeavingWithTheShieldDialogOpenLeavesNoGold()
     {
         Start("EAT OUT", 5000);
-        Land("part12c");
+        Host.Land("part12c");
         int shown = GoogleMobileAds.Api.Ad.shown;
         Host.Call("Back", "GoToScene", "CategoryScene");
         Assert.Equal("CategoryScene", Host.Scene);
@@ -272,7 +261,7 @@ public class RoundTests : IDisposable
     public void LosingMoneyNeverGoesBelowZero()
     {
         Start("TOOT LOL", 300);
-        Land("part16");
+        Host.Land("part16");
         Assert.Equal(0f, GameUI.gold);
         Assert.Equal("0", Host.Text("Score1"));
         Assert.StartsWith("Ann lost a turn!", Message);
@@ -283,7 +272,7 @@ public class RoundTests : IDisposable
     public void TheJackpotRevealsAllButOneLetterAndSetsItsPrize()
     {
         Start("TOOT LOL", 0);
-        Land("part24");
+        Host.Land("part24");
         Assert.True(Shown("JackpotEffect"));
         Assert.True(GameManager.Instance().jackpot);
         Assert.Equal(Category.jackpotScore, GameUI.currentPrize);
@@ -294,7 +283,7 @@ public class RoundTests : IDisposable
     public void TheBonusShieldAddsAShieldWithTheNextRightConsonant()
     {
         Start("TOOT LOL", 0, 3);
-        Land("part07");
+        Host.Land("part07");
         Assert.Equal("Congratulations! You spinned Bonus Shield! Pick a consonant.", Message);
         Click(CreateTiles.word_con.First(c => !ShowAlphabets.used.Contains(c)));
         Assert.Equal(1, PlayerPrefs.GetInt("shield"));
@@ -361,7 +350,7 @@ public class RoundTests : IDisposable
     public void MessageBarsFollowTheMessageAndShowAShortOneFor2Point5Seconds()
     {
         Start("EAT OUT", 0);
-        Land("part03");
+        Host.Land("part03");
         Click("z");
         EngineHost.Frame();
         Assert.Equal(Message, Host.Text("MessageBar"));

@@ -90,6 +90,8 @@ public class SdkTests : IDisposable
         WaitForRow("member", m => (string)m["aaid"] == aaid);
         Assert.Equal("Success", Call(cb => new MemberUpdate().changeProfile("Ann", "F01", "MY", cb)).value["Status"]);
         WaitForRow("member", m => (string)m["displayName"] == "Ann" && (string)m["profilePicId"] == "F01" && (string)m["country"] == "MY");
+        Assert.Equal("Success", Call(cb => new MemberUpdate().changeDisplayName("Bea", cb)).value["Status"]);
+        WaitForRow("member", m => (string)m["displayName"] == "Bea" && (string)m["country"] == "MY");
     }
 
     [Fact]

@@ -60,7 +60,7 @@ public class ServiceTests : IDisposable
     {
         Host.Phrase("City", "TOOT LOL");
         Host.ToRound(0, 3000);
-        RoundTests.Land("part12a");
+        Host.Land("part12a");
         Assert.NotNull(GameObject.Find("BuyShieldDialog"));
         Shop.SetAction("shield");
         Unibiller.initiatePurchase(Id + "shield");
