@@ -35,7 +35,8 @@ namespace UnityEngine
 
         public static void InitState(int seed) { generator = new System.Random(seed); }
         public static int Range(int min, int max) { return max <= min ? min : min + generator.Next(max - min); }
-        public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
+        // Both bounds included, as the engine's float Range does.
+        public static float Range(float min, float max) { return min + generator.Next((1 << 24) + 1) / (float)(1 << 24) * (max - min); }
         public static float value { get { return (float)generator.NextDouble(); } }
     }
 
