@@ -2,15 +2,13 @@ using System;
 
 namespace SelviNia
 {
+		/// <summary>
+		/// A row of an app's top scores, listed by RecordAppTopScore; nothing reads its fields.
+		/// </summary>
 		public class AppTopScore
 		{
 				public AppTopScore ()
 				{
 				}
-
-				public String aaid { get; set;}
-				public String appid { get; set;}
-				public String displayName { get; set;}
-				public String score { get; set;}
 		}
 }
