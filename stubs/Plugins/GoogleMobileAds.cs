@@ -4,8 +4,8 @@ using System;
 
 namespace GoogleMobileAds.Api
 {
-    public enum AdSize { SmartBanner, Banner }
-    public enum AdPosition { Top, Bottom }
+    public enum AdSize { SmartBanner }
+    public enum AdPosition { Bottom }
 
     public class AdRequest
     {

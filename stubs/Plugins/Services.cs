@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum AndroidDialogResult { RATED, REMIND, DECLINED, CLOSED }
+public enum AndroidDialogResult { RATED, REMIND, DECLINED }
 
 public class AndroidRateUsPopUp
 {

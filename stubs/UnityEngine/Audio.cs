@@ -10,13 +10,9 @@ namespace UnityEngine
     {
         public static List<AudioClip> played = new List<AudioClip>();
         public AudioClip clip;
-        public float volume = 1f;
-        public bool mute, loop, playOnAwake;
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = true; played.Add(clip); }
-        public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { played.Add(c); }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) { played.Add(c); }
     }
 

@@ -8,13 +8,12 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
     }
 
     public static class Time
     {
-        public static float time, deltaTime, unscaledTime;
+        public static float time, deltaTime;
         public static float timeScale = 1f;
     }
 
@@ -23,7 +22,6 @@ namespace UnityEngine
     public static class Input
     {
         internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        internal static bool mouseDown;
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
     }
 

@@ -23,7 +23,6 @@ namespace UnityEngine
         public static float step = 0.02f;
         public static bool quitRequested;
         public static string loadedScene = "";
-        public static int frameCount;
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
@@ -32,7 +31,7 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
             objects.Clear(); destroyQueue.Clear(); timers.Clear();
-            pendingScene = null; pendingOperation = null; quitRequested = false; loadedScene = ""; frameCount = 0;
+            pendingScene = null; pendingOperation = null; quitRequested = false; loadedScene = "";
             Time.time = 0; Time.timeScale = 1; Time.deltaTime = 0;
             Input.keysDown.Clear();
             AudioListener.pause = false;
@@ -145,10 +144,8 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            frameCount++;
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += step;
             foreach (MonoBehaviour b in Running().Where(b => !b.started).ToList())
             {
                 b.started = true;
@@ -169,10 +166,7 @@ namespace UnityEngine
                 timers.Remove(t);
                 t.action();
             }
-            foreach (MonoBehaviour b in Running().ToList())
-                if (b.isActiveAndEnabled) Call(b, "LateUpdate", null, false);
             Input.keysDown.Clear();
-            Input.mouseDown = false;
             EndOfFrame();
         }
 

@@ -17,8 +17,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
     }
 
     public class Coroutine : YieldInstruction
@@ -75,25 +73,12 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(string methodName) { coroutines.ForEach(c => { if (c.methodName == methodName) c.done = true; }); coroutines.RemoveAll(c => c.done); }
-        public void StopCoroutine(IEnumerator routine) { coroutines.ForEach(c => { if (c.stack.Contains(routine)) c.done = true; }); coroutines.RemoveAll(c => c.done); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.done = true; coroutines.Remove(routine); } }
         public void StopAllCoroutines() { coroutines.ForEach(c => c.done = true); coroutines.Clear(); }
 
         public void Invoke(string methodName, float time)
         {
             EngineHost.Later(time, () => { if (this && gameObject.activeInHierarchy) EngineHost.Call(this, methodName, null, false); }, this, methodName);
         }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Invoke(methodName, time);
-            EngineHost.Later(time, () => { if (this) InvokeRepeating(methodName, repeatRate, repeatRate); }, this, methodName);
-        }
-
-        public void CancelInvoke() { EngineHost.timers.RemoveAll(t => t.owner == this); }
-        public void CancelInvoke(string methodName) { EngineHost.timers.RemoveAll(t => t.owner == this && t.method == methodName); }
-        public bool IsInvoking(string methodName) { return EngineHost.timers.Exists(t => t.owner == this && t.method == methodName); }
 
         internal void ResetState() { awoken = false; started = false; coroutines = new List<Coroutine>(); }
     }

@@ -6,19 +6,15 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RigidbodyConstraints2D { None = 0, FreezeRotation = 4 }
-
     public class Rigidbody2D : Component
     {
         public float angularVelocity;
         public float angularDrag = 0.05f;
         public bool freezeRotation;
-        public RigidbodyConstraints2D constraints;
-        public bool isKinematic;
 
         internal void Turn(float dt)
         {
-            if (freezeRotation || constraints == RigidbodyConstraints2D.FreezeRotation) { angularVelocity = 0; return; }
+            if (freezeRotation) { angularVelocity = 0; return; }
             transform.localRotation = transform.localRotation * Quaternion.Euler(0, 0, angularVelocity * dt);
             angularVelocity *= Math.Max(0f, 1f - angularDrag * dt);
             if (Math.Abs(angularVelocity) < 0.01f) angularVelocity = 0;
@@ -29,12 +25,9 @@ namespace UnityEngine
     {
         public bool isTrigger;
         public float radius = 0.5f;
-        public Vector2 offset;
     }
 
     public class CircleCollider2D : Collider2D { }
-    public class BoxCollider2D : Collider2D { }
-    public class PolygonCollider2D : Collider2D { }
 
     public class Collision2D
     {
@@ -45,7 +38,6 @@ namespace UnityEngine
     public class HingeJoint2D : Component
     {
         public Vector2 connectedAnchor;
-        public Vector2 anchor;
     }
 
     public static class Physics2D

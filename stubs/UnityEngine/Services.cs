@@ -37,7 +37,6 @@ namespace UnityEngine
         public static int Range(int min, int max) { return max <= min ? min : min + generator.Next(max - min); }
         // Both bounds included, as the engine's float Range does.
         public static float Range(float min, float max) { return min + generator.Next((1 << 24) + 1) / (float)(1 << 24) * (max - min); }
-        public static float value { get { return (float)generator.NextDouble(); } }
     }
 
     // Kept in a file, one "type<TAB>key<TAB>value" line a key; `path` is the setting.
@@ -75,9 +74,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value.Replace("\t", " ").Replace("\n", " ")); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteAll() { Values.Clear(); File.Delete(path); }
-        public static void Save() { }
         public static IDictionary<string, object> All() { return new SortedDictionary<string, object>(Values); }
     }
 
