@@ -2,7 +2,9 @@
 // menu, runs frames in real time, and reads commands, one a line, from standard input:
 //   click NAME | call NAME METHOD [ARG] | type NAME TEXT | key Escape | wait SECONDS | seed N
 //   answer RATED|REMIND|DECLINED | pause on|off | callstatus N | show | prefs | quit
+//   signup EMAIL PASSWORD | login EMAIL PASSWORD (the SDK's calls, as a caller makes them)
 // Arguments: --rest URL (the game's server, default SelviNia.Config's) --prefs FILE
+// Environment: MALAY=1 builds the scenes with the Malay language flag set.
 using System;
 using System.Linq;
 using System.Threading;
@@ -11,6 +13,9 @@ using UnityEngine.UI;
 
 public static class Program
 {
+    // The app id of the game's own SDK calls (mainmenu, Load), for the SDK's signup and login.
+    const string AppId = "com.drabera.theamazingwheeluk";
+
     public static int Main(string[] args)
     {
         for (int i = 0; i + 1 < args.Length; i += 2)
@@ -19,6 +24,7 @@ public static class Program
             if (args[i] == "--prefs") PlayerPrefs.path = args[i + 1];
         }
         Scenes.serverUrl = new Uri(new Uri(SelviNia.Config.DF_REST_URL), "/").ToString();
+        Scenes.malay = Environment.GetEnvironmentVariable("MALAY") == "1";
         Scenes.Register();
         EngineHost.LoadScene("mainmenu");
         EngineHost.Frame();
@@ -46,7 +52,7 @@ public static class Program
         }
     }
 
-    static void Run(string line)
+    public static void Run(string line)
     {
         string[] parts = line.Split(' ', 2);
         string rest = parts.Length > 1 ? parts[1] : "";
@@ -76,6 +82,15 @@ public static class Program
             case "show": Show(); break;
             case "prefs":
                 foreach (var kv in PlayerPrefs.All()) Console.WriteLine(kv.Key + " = " + kv.Value);
+                break;
+            case "signup":
+            case "login":
+                string[] account = rest.Split(' ', 2);
+                if (account.Length < 2) { Console.WriteLine("usage: " + parts[0] + " EMAIL PASSWORD"); break; }
+                string command = parts[0];
+                SelviNia.DrabeRaDelegate print = r => Console.WriteLine(command + ": " + string.Join(" ", r.value.Select(kv => kv.Key + "=" + kv.Value)));
+                if (command == "signup") new SelviNia.MemberSignUp { parent = SelviNia.DrabeRa.Instance, appid = AppId }.signup(account[0], account[1], print);
+                else new SelviNia.MemberLogin { parent = SelviNia.DrabeRa.Instance, appid = AppId }.login(account[0], account[1], print);
                 break;
             case "quit": EngineHost.quitRequested = true; break;
             default: Console.WriteLine("unknown command: " + parts[0]); break;

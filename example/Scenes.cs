@@ -11,6 +11,8 @@ public static class Scenes
 {
     // The game's server, for the connection checks (the SDK reads SelviNia.Config).
     public static string serverUrl = "http://127.0.0.1:8085/";
+    // The editor's language flag on the scene's ChooseLanguage (the start sets it from MALAY=1).
+    public static bool malay;
 
     public static void Register()
     {
@@ -104,7 +106,7 @@ public static class Scenes
         }
         Obj("NoOfPlayers").AddComponent<SpriteRenderer>().sprite = Art("2 Players");
 
-        Add<ChooseLanguage>("ChooseLanguage");
+        Add<ChooseLanguage>("ChooseLanguage").Language_BM = malay;
         Text title = UIText("Title", null, "Spin the wheel, solve the puzzle");
         title.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 120);
         LanguageSetting language = title.gameObject.AddComponent<LanguageSetting>();
@@ -189,7 +191,20 @@ public static class Scenes
             category.wheelPointerList.Add(Art("Pointer" + i));
         }
 
-        // The wheel: segments on a circle round the Main Wheel, the pointer at the top.
+        // The buttons come before the Pointer: its Start reads ShowAlphabets.used, which the
+        // letters' Start makes.
+        Button<GameUI>("Spin", choice, new Vector3(-3, -3.4f, -1));
+        Button<SBox>("Solve", choice, new Vector3(-1.5f, -3.4f, -1));
+        Button<BuyVowel>("BuyVowel", choice, new Vector3(0, -3.4f, -1));
+        Button<Solve>("Enter", keyPad, new Vector3(3, -7, -1)).gameObject.AddComponent<AudioSource>();
+        Button<Backspace>("Backspace", keyPad, new Vector3(4, -7, -1));
+        for (char c = 'a'; c <= 'z'; c++)
+            Button<ShowAlphabets>(c.ToString(), keyPad, new Vector3(-8 + (c - 'a') % 13, -7 - (c - 'a') / 13, -1));
+
+        // The wheel: segments on a circle round the Main Wheel, the pointer at the top. The two
+        // radii add up to a hair over half the gap between neighbouring segments (3 sin(pi/26) =
+        // 0.3619), so one segment touches the pointer wherever the wheel stops, two only within
+        // a hair of their midpoint.
         GameObject wheelObject = Obj("Wheel");
         wheelObject.transform.position = new Vector3(0, 10, 0);
         Wheel wheel = wheelObject.AddComponent<Wheel>();
@@ -204,7 +219,7 @@ public static class Scenes
             double angle = 2 * Math.PI * i / Segments.Length;
             GameObject segment = Obj(Segments[i], mainWheel);
             segment.transform.localPosition = new Vector3((float)(3 * Math.Sin(angle)), (float)(3 * Math.Cos(angle)), 0);
-            segment.AddComponent<CircleCollider2D>().radius = 0.3f;
+            segment.AddComponent<CircleCollider2D>().radius = 0.2625f;
             segment.AddComponent<AudioSource>();
         }
         GameObject pointerObject = Obj("Pointer");
@@ -234,14 +249,6 @@ public static class Scenes
         }
         pointer.scores = scores;
         Add<Player>("TurnMarker");
-
-        Button<GameUI>("Spin", choice, new Vector3(-3, -3.4f, -1));
-        Button<SBox>("Solve", choice, new Vector3(-1.5f, -3.4f, -1));
-        Button<BuyVowel>("BuyVowel", choice, new Vector3(0, -3.4f, -1));
-        Button<Solve>("Enter", keyPad, new Vector3(3, -7, -1)).gameObject.AddComponent<AudioSource>();
-        Button<Backspace>("Backspace", keyPad, new Vector3(4, -7, -1));
-        for (char c = 'a'; c <= 'z'; c++)
-            Button<ShowAlphabets>(c.ToString(), keyPad, new Vector3(-8 + (c - 'a') % 13, -7 - (c - 'a') / 13, -1));
 
         Timer timer = Add<Timer>("Timer");
         timer.timerImage = timer.gameObject.AddComponent<Image>();

@@ -53,6 +53,22 @@ public class Host : IDisposable
         EngineHost.Frame();
     }
 
+    // One of the start's commands (example/Program.cs); the line it printed once its answer came.
+    public static string Command(string line)
+    {
+        string name = line.Split(' ')[0] + ":";
+        TextWriter output = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        try
+        {
+            Program.Run(line);
+            Until(() => printed.ToString().Contains(name), line);
+        }
+        finally { Console.SetOut(output); }
+        return printed.ToString().Split('\n').First(l => l.StartsWith(name)).Trim();
+    }
+
     public static string Text(string name)
     {
         GameObject g = GameObject.Find(name);

@@ -154,7 +154,7 @@ public class MenuTests : IDisposable
         Assert.Null(GameObject.Find("UnlockPopUp"));
         Assert.Equal(2000f, PlayerPrefs.GetFloat("gold"));
         Assert.Equal(1, PlayerPrefs.GetInt("2Unlock"));
-        Assert.Equal(shown + 2, GoogleMobileAds.Api.Ad.shown);
+        Assert.Equal(shown + 1, GoogleMobileAds.Api.Ad.shown);
 
         Host.Call("Navigation", "Clicked", 2);
         Host.Until(() => Host.Scene == "wheeloffortune", "round");
@@ -162,13 +162,14 @@ public class MenuTests : IDisposable
         Assert.True(CreateTiles.wordLength > 0);
     }
 
+    // A member signed up with the start's command; a later start with fresh PlayerPrefs logs in.
     [Fact]
     public void CategoriesSyncWithTheServerForMembers()
     {
         Host.Returning(50000);
         PlayerPrefs.SetInt("3Unlock", 1);
-        AAResult signup = SdkTests.Call(cb => new MemberSignUp { parent = DrabeRa.Instance, appid = "app" }.signup("ann@example.com", "pw", cb));
-        string aaid = (string)signup.value["AAid"];
+        Assert.StartsWith("signup: Status=Success AAid=", Host.Command("signup ann@example.com pw"));
+        string aaid = ServiceInit.member.aaid;
         Func<string[]> stored = () => { lock (host.server.tables) return host.server.Table("member_category").Where(r => (string)r["aaid"] == aaid).Select(r => (string)r["category"]).OrderBy(c => c).ToArray(); };
 
         Load.Instance().CheckLoadScene("CheckScene");
@@ -183,5 +184,14 @@ public class MenuTests : IDisposable
         Assert.Equal(1, PlayerPrefs.GetInt("7Unlock"));
         Assert.Equal(1, CategoryManager.Instance().levelCategory[7].unlocked);
         Assert.Contains("9Unlock", stored());
+
+        ServiceInit.member = null;
+        PlayerPrefs.DeleteAll();
+        Host.Returning();
+        Assert.Equal("login: Status=Failed Error=Incorrect login information", Host.Command("login ann@example.com guess"));
+        Assert.Equal("login: Status=Success AAid=" + aaid + " displayName=ann profilePicId=", Host.Command("login ann@example.com pw"));
+        Application.LoadLevel("CategoryScene");
+        Host.Until(() => PlayerPrefs.GetInt("9Unlock") == 1, "unlocks retrieved");
+        Assert.Equal(new[] { 0, 3, 7, 9 }, Enumerable.Range(0, 15).Where(i => PlayerPrefs.GetInt(i + "Unlock") == 1));
     }
 }

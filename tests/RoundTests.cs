@@ -32,7 +32,13 @@ public class RoundTests : IDisposable
     [Fact]
     public void TheRoundIsSetUpForItsCategory()
     {
-        Start("EAT OUT", 1234, 3);
+        ShowAlphabets.used = null; // as in the program's first round
+        System.IO.TextWriter error = Console.Error;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        Console.SetError(log);
+        try { Start("EAT OUT", 1234, 3); }
+        finally { Console.SetError(error); }
+        Assert.DoesNotContain("Exception", log.ToString());
         Assert.Equal("Wheel2", GameObject.Find("WheelSkin").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(2, GameManager.Instance().category.CategoryIndex);
         Assert.Equal(15000, Category.winScore);
@@ -47,23 +53,28 @@ public class RoundTests : IDisposable
         Assert.Equal("1,234", Host.Text("Score1"));
     }
 
+    // With this seed the wheel stops near the edge between part14 ($700) and part15 ($650): the
+    // segment nearest the pointer is the one read.
     [Fact]
     public void ASpinTurnsSlowsStopsAndIsReadOnce()
     {
         Start("EAT OUT", 0);
+        UnityEngine.Random.InitState(19);
         Click("Spin");
         Rigidbody2D wheel = GameObject.Find("Main Wheel").GetComponent<Rigidbody2D>();
         Assert.True(wheel.angularVelocity > 0);
         Assert.False(SetClickable.isEnable("Spin"));
         Host.Until(() => Pointer.hasRead, "the segment read");
         Assert.True(wheel.angularVelocity < 0.5f);
-        if (Pointer.score > 6)
-        {
-            Assert.Equal("Congratulations! You spun $" + Pointer.score + "! Pick a consonant.", Message);
-            Assert.Equal(Pointer.score, GameUI.currentPrize);
-            Assert.True(SetClickable.isEnable("b"));
-            Assert.False(SetClickable.isEnable("t"));
-        }
+        Vector3 pointer = GameObject.Find("Pointer").transform.position;
+        Transform segments = wheel.transform;
+        Assert.Equal("part15", Enumerable.Range(0, segments.childCount).Select(segments.GetChild).OrderBy(t => Vector3.Distance(t.position, pointer)).First().name);
+        Assert.Equal("Congratulations! You spun $650! Pick a consonant.", Message);
+        Assert.Equal(650, GameUI.currentPrize);
+        Assert.True(SetClickable.isEnable("b"));
+        Assert.False(SetClickable.isEnable("t"));
+        EngineHost.RunSeconds(2f);
+        Assert.True(Timer.timeLeft < Timer.timeGiven - 1.5f, "read again: the turn timer restarted");
     }
 
     [Fact]

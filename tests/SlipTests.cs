@@ -54,6 +54,7 @@ public class SlipTests : IDisposable
         Assert.Equal(new HashSet<int> { 0, 1, 2, 3 }, new HashSet<int>(difficulties));
     }
 
+    // The start's MALAY=1: the scenes are built with ChooseLanguage.Language_BM set.
     [Fact]
     public void MalayTextTakesTheMalayPosition()
     {
@@ -61,11 +62,15 @@ public class SlipTests : IDisposable
         Assert.Equal("Spin the wheel, solve the puzzle", title.GetComponent<Text>().text);
         Assert.Equal(120f, title.GetComponent<RectTransform>().anchoredPosition.y);
 
-        GameObject.Find("ChooseLanguage").GetComponent<ChooseLanguage>().Language_BM = true;
-        EngineHost.Frame();
-        GameObject malay = UnityEngine.Object.Instantiate(title);
-        EngineHost.Frame();
-        Assert.Equal("Putar roda, selesaikan teka-teki", malay.GetComponent<Text>().text);
-        Assert.Equal(100f, malay.GetComponent<RectTransform>().anchoredPosition.y);
+        Scenes.malay = true;
+        try
+        {
+            Application.LoadLevel("mainmenu");
+            EngineHost.RunFrames(2);
+        }
+        finally { Scenes.malay = false; }
+        title = GameObject.Find("Title");
+        Assert.Equal("Putar roda, selesaikan teka-teki", title.GetComponent<Text>().text);
+        Assert.Equal(100f, title.GetComponent<RectTransform>().anchoredPosition.y);
     }
 }

@@ -10,7 +10,7 @@ namespace SelviNia
 	{
 		public static string DF_REST_URL = "http://127.0.0.1:8085/rest";
 		public static string APP_SERVICE_NAME = "db";
-		public static string APP_ID = "theamazingwheel";
+		public static string APP_ID = "wheelgame";
 
 		public static string SESSION_EMAIL = "game@localhost";
 		public static string SESSION_PASSWORD = "game-session";

@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads plug-in: no ad network. LoadAd reports AdLoaded, IsLoaded is
-// true after it, Show reports opened and closed; each call prints what it was asked.
+// true after it, Show reports opened and closed and spends the ad; each call prints what it was asked.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -44,6 +44,7 @@ namespace GoogleMobileAds.Api
         {
             Console.WriteLine("[ads] show " + adUnitId);
             shown++;
+            loaded = false;
             AdOpened?.Invoke(this, EventArgs.Empty);
             AdClosing?.Invoke(this, EventArgs.Empty);
             AdClosed?.Invoke(this, EventArgs.Empty);
