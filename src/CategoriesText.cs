@@ -11,6 +11,7 @@ public class CategoriesText : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		categoryText = gameObject.GetComponent<Text> ();
+		ResetVariable ();
 	}
 	
 	// Update is called once per frame

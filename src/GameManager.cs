@@ -41,6 +41,7 @@ public class GameManager : MonoBehaviour {
 		switch (panelName) {
 		case "BuyShield":
 			buyShieldDialog.SetActive(true);
+			Timer.timerEnabled = false;
 			break;
 		}
 	}

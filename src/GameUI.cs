@@ -45,12 +45,20 @@ public class GameUI : MonoBehaviour {
 	/// </summary>
 	public static void SaveGoldData () {
 		PlayerPrefs.SetFloat("gold", gold);
-		foreach (Score score in FindObjectsOfType<Score>()) {
-			score.RefreshScore();
-		}
 		if (Inventory.Instance() != null) {
 			Inventory.Instance().Refresh();
 		}
+	}
+
+	/// <summary>
+	/// Gold bought while a round runs joins seat 0's gold and its score label.
+	/// </summary>
+	public static void AddGold (float added) {
+		if (instance == null) {
+			return;
+		}
+		gold += added;
+		Player.allPlayersScore[0].text = gold.ToString("n0");
 	}
 
 	public static void ResetVariable () {

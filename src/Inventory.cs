@@ -47,6 +47,7 @@ public class Inventory : MonoBehaviour {
 	public void AddGold(float newGold) {
 		oldGold = PlayerPrefs.GetFloat ("gold", 0);
 		PlayerPrefs.SetFloat ("gold", PlayerPrefs.GetFloat ("gold", 0) + newGold);
+		GameUI.AddGold (newGold);
 		if (OnRefreshed != null) {
 			OnRefreshed();
 		}
@@ -317,6 +318,7 @@ public class Inventory : MonoBehaviour {
 		Debug.Log ("Action " + Instance().action);
 		Handheld.StopActivityIndicator ();
 		checking = false;
+		Instance().iapPress = false;
 		GameObject.Find ("NetworkPanel").SendMessage ("Activate", SendMessageOptions.RequireReceiver);
 	}
 }

@@ -13,6 +13,16 @@ public class Score : MonoBehaviour
         Debug.Log("Updating the leaderboard score");
 		((Text)GetComponent<UnityEngine.UI.Text>()).text= PlayerPrefs.GetFloat("gold").ToString("n0");
     }
+	void OnEnable()
+	{
+		Inventory.OnRefreshed += RefreshScore;
+	}
+
+	void OnDisable()
+	{
+		Inventory.OnRefreshed -= RefreshScore;
+	}
+
     public void RefreshScore()
     {
         // Update the leaderboard score

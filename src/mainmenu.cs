@@ -35,7 +35,10 @@ public class mainmenu : MonoBehaviour {
 			DrabeRa.Instance.loginAsGuest("com.drabera.theamazingwheeluk", new DrabeRaDelegate(playAsGuestCallback));
 				break;
 			case "PassPlay":
+				AI.singlePlayer = false;
 				playermenu = true;
+				nameselect.numberPlayers = totalPlayers;
+				Load.Instance().CheckLoadScene("CheckScene");
 				break;
 
 			case "Increase" :

@@ -38,6 +38,7 @@ public class MenuTests : IDisposable
         Host.Until(() => Host.Scene == "PlayMenu", "play menu a day later");
     }
 
+    // PassPlay starts a game of human seats, as many as chosen.
     [Fact]
     public void MainMenuButtonsKeepTwoToThreePlayersAndExitQuits()
     {
@@ -50,8 +51,22 @@ public class MenuTests : IDisposable
         Host.Call("Decrease", "Click");
         Assert.Equal(2, mainmenu.totalPlayers);
         Assert.Equal("2 Players", count.sprite.name);
+
+        Host.Call("Increase", "Click");
+        Host.Returning();
         Host.Call("PassPlay", "Click");
-        Assert.True(mainmenu.playermenu);
+        Host.Until(() => Host.Scene == "CategoryScene", "category scene");
+        Host.Call("Navigation", "Clicked", 0);
+        Host.Until(() => Host.Scene == "wheeloffortune", "round");
+        Assert.NotNull(GameObject.Find("Player3Name"));
+        Host.Land("part16");
+        EngineHost.RunSeconds(2f);
+        Assert.Equal(1, Player.currentPlayer);
+        Assert.Equal(0f, GameObject.Find("Main Wheel").GetComponent<Rigidbody2D>().angularVelocity);
+        Assert.True(SetClickable.isEnable("Spin"));
+
+        Application.LoadLevel("mainmenu");
+        EngineHost.Frame();
         Host.Call("Exit", "Click");
         Assert.True(EngineHost.quitRequested);
     }
@@ -153,6 +168,7 @@ public class MenuTests : IDisposable
         Host.Call("CategoryManager", "ConfirmUnlock");
         Assert.Null(GameObject.Find("UnlockPopUp"));
         Assert.Equal(2000f, PlayerPrefs.GetFloat("gold"));
+        Assert.Equal("2,000", Host.Text("Gold"));
         Assert.Equal(1, PlayerPrefs.GetInt("2Unlock"));
         Assert.Equal(shown + 1, GoogleMobileAds.Api.Ad.shown);
 

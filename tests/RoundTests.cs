@@ -237,6 +237,8 @@ public class RoundTests : IDisposable
         Start("EAT OUT", 5000);
         Host.Land("part12a");
         Assert.True(Shown("BuyShieldDialog"));
+        EngineHost.RunSeconds(Timer.timeGiven + 1);
+        Assert.Equal(0, Player.currentPlayer);
         Host.Call("GameManager", "DeclineShield");
         Assert.False(Shown("BuyShieldDialog"));
         Assert.Equal(0f, PlayerPrefs.GetFloat("gold"));
@@ -367,6 +369,12 @@ public class RoundTests : IDisposable
         Assert.Equal(Message, Host.Text("MessageBar"));
         Assert.Equal("There is no Z", Host.Text("CategoriesBar"));
         EngineHost.RunSeconds(2.6f);
+        Assert.Equal("City", Host.Text("CategoriesBar"));
+
+        CategoriesText.SwitchText(true); // a message, then the round is left within 2.5 s
+        Host.Call("Back", "GoToScene", "CategoryScene");
+        Host.Call("Navigation", "Clicked", 0);
+        Host.Until(() => Host.Scene == "wheeloffortune", "next round");
         Assert.Equal("City", Host.Text("CategoriesBar"));
     }
 }

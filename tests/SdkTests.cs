@@ -49,6 +49,7 @@ public class SdkTests : IDisposable
     public void GuestLoginGivesANewMemberThenTheSameAAidOnTheSameDevice()
     {
         AAResult first = Call(cb => DrabeRa.Instance.loginAsGuest("app", cb));
+        Assert.Equal("Success", first.value["Status"]);
         string aaid = (string)first.value["AAid"];
         Assert.Equal(4, aaid.Length);
         Assert.EndsWith("1", aaid);
@@ -59,6 +60,7 @@ public class SdkTests : IDisposable
         ServiceInit.member = null;
         AAResult again = Call(cb => DrabeRa.Instance.loginAsGuest("app", cb));
         Assert.Equal(aaid, again.value["AAid"]);
+        Assert.Equal("Success", again.value["Status"]);
     }
 
     [Fact]

@@ -27,31 +27,44 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void OfflineAPurchaseShowsTheNetworkPanel()
+    public void OfflineAPurchaseShowsTheNetworkPanelAndTheNextOnlineOneReachesBilling()
     {
-        GameObject.Find("Inventory").GetComponent<InternetChecker>().url = "http://127.0.0.1:9/";
+        InternetChecker checker = GameObject.Find("Inventory").GetComponent<InternetChecker>();
+        string online = checker.url;
+        checker.url = "http://127.0.0.1:9/";
         Shop.SetAction("shield");
         Host.Call("Inventory", "InitPurchase", Id + "goldtier1");
         Host.Until(() => GameObject.Find("NoNetworkPanel") != null, "network panel");
         Assert.Equal("", Shop.action);
+
+        checker.url = online;
+        Shop.SetAction("shield");
+        Host.Call("Inventory", "InitPurchase", Id + "shield");
+        Host.Until(() => Shop.action == "", "billing's answer");
     }
 
+    // Bought during a round: the gold joins seat 0's, and the next prize saves both.
     [Fact]
     public void EachProductAddsItsGoldShieldsOrLevels()
     {
-        var gold = new Dictionary<string, float> { { "goldtier1", 10000 }, { "goldtier2", 150000 }, { "goldtier3", 500000 }, { "goldtier4", 1000000 } };
-        foreach (var tier in gold)
-        {
-            float before = PlayerPrefs.GetFloat("gold");
-            Unibiller.CompletePurchaseForTest(Id + tier.Key);
-            Assert.Equal(before + tier.Value, PlayerPrefs.GetFloat("gold"));
-        }
+        Host.Phrase("City", "TOOT LOL");
+        Host.ToRound(0, 3000);
+        EngineHost.RunSeconds(2f);
+        Unibiller.CompletePurchaseForTest(Id + "goldtier1");
+        Assert.Equal(13000f, PlayerPrefs.GetFloat("gold"));
+        Assert.Equal("13,000", Host.Text("Score1"));
+        string other = CreateTiles.word_con.First(c => !ShowAlphabets.used.Contains(c));
+        int tiles = CreateTiles.word_to_solve.Count(c => c.ToString() == other.ToUpper());
+        Host.Land("part03");
+        Assert.True(EngineHost.Click(other));
+        Assert.Equal(13000f + 900 * tiles, PlayerPrefs.GetFloat("gold"));
+
         Unibiller.CompletePurchaseForTest(Id + "shield");
         Unibiller.CompletePurchaseForTest(Id + "shieldx5");
         Assert.Equal(6, PlayerPrefs.GetInt("shield"));
         Unibiller.CompletePurchaseForTest(Id + "package");
         Assert.Equal(16, PlayerPrefs.GetInt("shield"));
-        Assert.Equal(2660000f, PlayerPrefs.GetFloat("gold"));
+        Assert.Equal(1013000f + 900 * tiles, PlayerPrefs.GetFloat("gold"));
         Assert.All(Enumerable.Range(0, 15), i => Assert.Equal(1, PlayerPrefs.GetInt(i + "Unlock")));
     }
 
@@ -102,6 +115,8 @@ public class ServiceTests : IDisposable
         Assert.Equal("3", Host.Text("ShieldCount"));
         Shop.AddShield(2);
         Assert.Equal("5", Host.Text("ShieldCount"));
+        Unibiller.CompletePurchaseForTest(Id + "goldtier1");
+        Assert.Equal("1,244,567", Host.Text("Gold"));
     }
 
     [Fact]

@@ -97,6 +97,7 @@ namespace SelviNia
 				if(member != null && member.deviceid != null && member.aaid != null)
 				{
 					result = new AAResult();
+					result.value.Add("Status", "Success");
 					result.value.Add("AAid", member.aaid);
 					result.value.Add("displayName", member.displayName != null? member.displayName : string.Empty);
 					result.value.Add("profilePicId", member.profilePicId);
@@ -182,6 +183,7 @@ namespace SelviNia
 				String aaid = checkDigit + runnerNumber.ToString();
 
 				result = new AAResult();
+				result.value.Add("Status", "Success");
 				result.value.Add("AAid", aaid);
 				result.value.Add("displayName", "Guest");
 				result.value.Add("profilePicId", string.Empty);
