@@ -14,6 +14,7 @@ public class Host : IDisposable
 
     public Host()
     {
+        Resources.root = original;
         EngineHost.Reset();
         PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "wheel-" + Guid.NewGuid() + ".prefs");
         server.Start(0);

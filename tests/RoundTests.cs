@@ -165,14 +165,21 @@ public class RoundTests : IDisposable
         Assert.Equal(5000 + 5000, Score(0));
     }
 
+    // With this seed the computer spins a prize, picks the last consonant, buys a vowel as none is
+    // left, and solves.
     [Fact]
-    public void TheComputerPlaysUntilTheTurnComesBackOrItWins()
+    public void TheComputerSpinsPicksBuysAVowelAndSolves()
     {
         Start("TOOT LOL", 0);
+        Assert.Equal(new[] { "t" }, ShowAlphabets.used.Cast<string>());
+        AI.AIDifficulty[1] = 0;
+        UnityEngine.Random.InitState(1);
         Host.Land("part03");
         Click("z");
-        Host.Until(() => Player.currentPlayer == 0 || Shown("LosePanel"), "the computer's turn ending");
-        Assert.True(Shown("LosePanel") ? Message.EndsWith(" wins!") : SetClickable.isEnable("Spin") || SetClickable.isEnable("Solve"));
+        Host.Until(() => Shown("LosePanel"), "the computer's turn ending");
+        Assert.Equal(new[] { "t", "z", "l", "o" }, ShowAlphabets.used.Cast<string>());
+        Assert.Equal(Host.Text("Player2Name") + " wins!", Message);
+        Assert.Equal(0, Score(0));
     }
 
     [Fact]
@@ -323,13 +330,13 @@ public class RoundTests : IDisposable
     [Fact]
     public void TheRoundEndsOnceAndANextQuestionStartsANewPhrase()
     {
-        Start("EAT OUT", 2000);
+        Start("EAT OUT", 1500);
         Player.currentPlayer = 1;
         Solve.SolveIt("EATOUT");
         ShowAlphabets.AlphabetPress("e");
         Assert.True(Shown("LosePanel"));
         Assert.False(Shown("WinPanel"));
-        Assert.Equal(1000f, PlayerPrefs.GetFloat("gold"));
+        Assert.Equal(500f, PlayerPrefs.GetFloat("gold"));
         int shown = GoogleMobileAds.Api.Ad.shown;
         Host.Call("Back", "NextQuestion");
         Host.Until(() => Host.Scene == "wheeloffortune" && CreateTiles.wordLength > 0, "a new round");
@@ -337,6 +344,10 @@ public class RoundTests : IDisposable
         Assert.Equal("EATOUT", CreateTiles.word_to_solve);
         Assert.False(Shown("LosePanel"));
         Assert.True(Hidden('E'));
+
+        Player.currentPlayer = 1;
+        Solve.SolveIt("EATOUT");
+        Assert.Equal(0f, PlayerPrefs.GetFloat("gold"));
     }
 
     [Fact]
