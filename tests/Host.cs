@@ -15,7 +15,7 @@ public class Host : IDisposable
     public Host()
     {
         Resources.root = original;
-        EngineHost.Reset();
+        Host.Reset();
         PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "wheel-" + Guid.NewGuid() + ".prefs");
         server.Start(0);
         Config.DF_REST_URL = "http://127.0.0.1:" + server.Port + "/rest";
@@ -34,13 +34,41 @@ public class Host : IDisposable
     public void Dispose()
     {
         server.Stop();
-        EngineHost.Reset();
+        Host.Reset();
         File.Delete(PlayerPrefs.path);
         if (Resources.root != original) Directory.Delete(Resources.root, true);
         Resources.root = original;
     }
 
     public static string Scene { get { return Application.loadedLevelName; } }
+
+    // Destroys every object and forgets scene changes, timers and the clock: a new run of the player.
+    public static void Reset()
+    {
+        foreach (GameObject g in EngineHost.objects.Where(g => g.transform.parent == null).ToList()) EngineHost.DestroyNow(g);
+        EngineHost.objects.Clear(); EngineHost.destroyQueue.Clear(); EngineHost.timers.Clear();
+        EngineHost.pendingScene = null; EngineHost.pendingOperation = null; EngineHost.quitRequested = false; EngineHost.loadedScene = "";
+        Time.time = 0; Time.timeScale = 1; Time.deltaTime = 0;
+        Input.keysDown.Clear();
+        AudioListener.pause = false;
+    }
+
+    public static void RunFrames(int n) { for (int i = 0; i < n && !EngineHost.quitRequested; i++) EngineHost.Frame(); }
+    public static void RunSeconds(float seconds) { RunFrames((int)Math.Ceiling(seconds / EngineHost.step)); }
+
+    // Runs frames until the condition holds or the given real seconds pass (a frame each
+    // millisecond or so, so that answers from other threads can arrive); true if it held.
+    public static bool RunUntil(Func<bool> condition, float seconds = 10f)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (clock.Elapsed.TotalSeconds < seconds && !EngineHost.quitRequested)
+        {
+            if (condition()) return true;
+            EngineHost.Frame();
+            System.Threading.Thread.Sleep(1);
+        }
+        return condition();
+    }
 
     public static void Call(string name, string method, object arg = null)
     {
@@ -50,7 +78,7 @@ public class Host : IDisposable
 
     public static void Until(Func<bool> condition, string what)
     {
-        Assert.True(EngineHost.RunUntil(condition), "never: " + what);
+        Assert.True(Host.RunUntil(condition), "never: " + what);
         EngineHost.Frame();
     }
 

@@ -60,7 +60,7 @@ public class MenuTests : IDisposable
         Host.Until(() => Host.Scene == "wheeloffortune", "round");
         Assert.NotNull(GameObject.Find("Player3Name"));
         Host.Land("part16");
-        EngineHost.RunSeconds(2f);
+        Host.RunSeconds(2f);
         Assert.Equal(1, Player.currentPlayer);
         Assert.Equal(0f, GameObject.Find("Main Wheel").GetComponent<Rigidbody2D>().angularVelocity);
         Assert.True(SetClickable.isEnable("Spin"));
@@ -75,7 +75,7 @@ public class MenuTests : IDisposable
     public void AvatarAndNameAreSavedAndShownAgain()
     {
         Application.LoadLevel("AvatarScene");
-        EngineHost.RunFrames(2);
+        Host.RunFrames(2);
         AvatarNavigation avatars = GameObject.Find("AvatarNavigation").GetComponent<AvatarNavigation>();
         Host.Call("AvatarNavigation", "ShowFemaleImage");
         Host.Call("AvatarNavigation", "Previous");
@@ -90,7 +90,7 @@ public class MenuTests : IDisposable
         Assert.Equal("Zoe", PlayerPrefs.GetString("name"));
 
         Application.LoadLevel("AvatarScene");
-        EngineHost.RunFrames(2);
+        Host.RunFrames(2);
         Assert.Equal("Zoe", Host.Text("NameInput"));
         Assert.NotNull(GameObject.Find("F01"));
         Assert.Null(GameObject.Find("M00"));
@@ -108,14 +108,14 @@ public class MenuTests : IDisposable
     public void EscapeWalksBackAndQuittingAsksToRate()
     {
         Application.LoadLevel("AvatarScene");
-        EngineHost.RunFrames(2);
+        Host.RunFrames(2);
         EngineHost.Key(KeyCode.Escape);
-        EngineHost.RunFrames(2);
+        Host.RunFrames(2);
         Assert.Equal("mainmenu", Host.Scene);
 
         Host.ToRound();
         EngineHost.Key(KeyCode.Escape);
-        EngineHost.RunFrames(2);
+        Host.RunFrames(2);
         Assert.Equal("CategoryScene", Host.Scene);
         Host.Call("Back", "GoToAvatarFromCategory");
         Assert.Equal("AvatarScene", Host.Scene);

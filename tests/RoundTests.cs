@@ -15,7 +15,7 @@ public class RoundTests : IDisposable
     {
         Host.Phrase(CategoryManager.categoryNames[category], phrase);
         Host.ToRound(category, gold);
-        EngineHost.RunSeconds(2f);
+        Host.RunSeconds(2f);
     }
 
     static int Score(int seat) { return int.Parse(Player.allPlayersScore[seat].text, NumberStyles.AllowThousands); }
@@ -73,7 +73,7 @@ public class RoundTests : IDisposable
         Assert.Equal(650, GameUI.currentPrize);
         Assert.True(SetClickable.isEnable("b"));
         Assert.False(SetClickable.isEnable("t"));
-        EngineHost.RunSeconds(2f);
+        Host.RunSeconds(2f);
         Assert.True(Timer.timeLeft < Timer.timeGiven - 1.5f, "read again: the turn timer restarted");
     }
 
@@ -87,7 +87,7 @@ public class RoundTests : IDisposable
         Click(other);
         Assert.Equal(900 * tiles, Score(0));
         Assert.Equal(900f * tiles, PlayerPrefs.GetFloat("gold"));
-        EngineHost.RunSeconds(1.1f);
+        Host.RunSeconds(1.1f);
         Assert.False(Hidden(other.ToUpper()[0]));
 
         Host.Land("part03");
@@ -105,7 +105,7 @@ public class RoundTests : IDisposable
         Click("e");
         Assert.Equal(750, Score(0));
         Assert.Equal(750f, PlayerPrefs.GetFloat("gold"));
-        EngineHost.RunSeconds(1.1f);
+        Host.RunSeconds(1.1f);
         Assert.False(Hidden('E'));
         Assert.False(SetClickable.isEnable("e"));
     }
@@ -233,7 +233,7 @@ public class RoundTests : IDisposable
         Start("TOOT LOL", 0);
         Timer.timeLeft = 0.05f;
         Timer.timerEnabled = true;
-        EngineHost.RunFrames(4);
+        Host.RunFrames(4);
         Assert.Equal("Ann lost a turn! " + Host.Text("Player2Name") + "'s turn", Message);
         Assert.Equal(1, Player.currentPlayer);
     }
@@ -244,7 +244,7 @@ public class RoundTests : IDisposable
         Start("EAT OUT", 5000);
         Host.Land("part12a");
         Assert.True(Shown("BuyShieldDialog"));
-        EngineHost.RunSeconds(Timer.timeGiven + 1);
+        Host.RunSeconds(Timer.timeGiven + 1);
         Assert.Equal(0, Player.currentPlayer);
         Host.Call("GameManager", "DeclineShield");
         Assert.False(Shown("BuyShieldDialog"));
@@ -379,7 +379,7 @@ public class RoundTests : IDisposable
         EngineHost.Frame();
         Assert.Equal(Message, Host.Text("MessageBar"));
         Assert.Equal("There is no Z", Host.Text("CategoriesBar"));
-        EngineHost.RunSeconds(2.6f);
+        Host.RunSeconds(2.6f);
         Assert.Equal("City", Host.Text("CategoriesBar"));
 
         CategoriesText.SwitchText(true); // a message, then the round is left within 2.5 s

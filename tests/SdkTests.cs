@@ -19,7 +19,7 @@ public class SdkTests : IDisposable
         Config.DF_REST_URL = "http://127.0.0.1:" + server.Port + "/rest";
         ServiceInit.session = null;
         ServiceInit.member = null;
-        EngineHost.Reset();
+        Host.Reset();
         DrabeRa.Instance = null;
         new GameObject("DrabeRa").AddComponent<DrabeRa>();
     }
@@ -31,13 +31,13 @@ public class SdkTests : IDisposable
         AAResult answer = null;
         bool called = false;
         start(r => { answer = r; called = true; });
-        Assert.True(EngineHost.RunUntil(() => called), "no callback");
+        Assert.True(Host.RunUntil(() => called), "no callback");
         return answer;
     }
 
     void WaitForRow(string table, Func<Newtonsoft.Json.Linq.JObject, bool> match)
     {
-        Assert.True(EngineHost.RunUntil(() => { lock (server.tables) return server.Table(table).Any(match); }), "no " + table + " row");
+        Assert.True(Host.RunUntil(() => { lock (server.tables) return server.Table(table).Any(match); }), "no " + table + " row");
     }
 
     AAResult SignUp(string email, string pwd)

@@ -49,7 +49,7 @@ public class ServiceTests : IDisposable
     {
         Host.Phrase("City", "TOOT LOL");
         Host.ToRound(0, 3000);
-        EngineHost.RunSeconds(2f);
+        Host.RunSeconds(2f);
         Unibiller.CompletePurchaseForTest(Id + "goldtier1");
         Assert.Equal(13000f, PlayerPrefs.GetFloat("gold"));
         Assert.Equal("13,000", Host.Text("Score1"));
@@ -143,7 +143,7 @@ public class ServiceTests : IDisposable
     public void TheBannerShowsAtStartAndEachInterstitialIsShown()
     {
         int shown = GoogleMobileAds.Api.Ad.shown;
-        EngineHost.Reset();
+        Host.Reset();
         EngineHost.LoadScene("mainmenu");
         EngineHost.Frame();
         Assert.Equal(shown + 1, GoogleMobileAds.Api.Ad.shown);
@@ -212,9 +212,9 @@ public class ServiceTests : IDisposable
     {
         string[] kept = { "Load", "Inventory", "DrabeRa", "Music", "AdmobManager", "FbSetup" };
         Application.LoadLevel("CategoryScene");
-        EngineHost.RunFrames(2);
+        Host.RunFrames(2);
         Application.LoadLevel("mainmenu");
-        EngineHost.RunFrames(2);
+        Host.RunFrames(2);
         foreach (string name in kept)
             Assert.Single(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == name);
         Assert.Same(Music.Instance, GameObject.Find("Music").GetComponent<Music>());
@@ -231,25 +231,25 @@ public class ServiceTests : IDisposable
         Image fader = GameObject.Find("Fader").GetComponent<Image>();
         UnityEngine.UI.Button guest = GameObject.Find("PlayAsGuestButton").GetComponent<UnityEngine.UI.Button>();
         Assert.False(guest.interactable);
-        EngineHost.RunSeconds(0.6f);
+        Host.RunSeconds(0.6f);
         Assert.True(guest.interactable);
         Host.Call("Exit", "PlaySound");
         Assert.True(GameObject.Find("Exit").GetComponent<AudioSource>().isPlaying);
-        EngineHost.RunSeconds(3f);
+        Host.RunSeconds(3f);
         Assert.False(fader.enabled);
         SceneFadeInOut fade = fader.GetComponent<SceneFadeInOut>();
         for (int i = 0; i < 400 && Host.Scene == "mainmenu"; i++) { fade.EndScene("AvatarScene"); EngineHost.Frame(); }
         Assert.Equal("AvatarScene", Host.Scene);
 
         Application.LoadLevel("CategoryScene");
-        EngineHost.RunFrames(2);
+        Host.RunFrames(2);
         Assert.Equal(12f, GameObject.Find("WinLoseIndication").transform.position.y);
         GameObject popUp = GameObject.Find("RewardPopUp");
-        EngineHost.RunSeconds(0.6f);
+        Host.RunSeconds(0.6f);
         Assert.Equal(Vector3.one, popUp.transform.localScale);
         popUp.GetComponent<PopUp>().scaleBack = Vector3.zero;
         Host.Call("RewardPopUp", "ScaleBackToOri", "complete");
-        EngineHost.RunSeconds(0.1f);
+        Host.RunSeconds(0.1f);
         Assert.False(popUp.activeSelf);
     }
 }

@@ -34,7 +34,7 @@ public class SlipTests : IDisposable
             UnityEngine.Random.InitState(seed);
             Back.Reset();
             Application.LoadLevel("wheeloffortune");
-            EngineHost.RunFrames(3);
+            Host.RunFrames(3);
             seen.Add(read());
         }
         return seen;
@@ -66,7 +66,7 @@ public class SlipTests : IDisposable
         try
         {
             Application.LoadLevel("mainmenu");
-            EngineHost.RunFrames(2);
+            Host.RunFrames(2);
         }
         finally { Scenes.malay = false; }
         title = GameObject.Find("Title");

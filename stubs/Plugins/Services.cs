@@ -11,12 +11,11 @@ public class AndroidRateUsPopUp
 {
     static readonly List<AndroidRateUsPopUp> open = new List<AndroidRateUsPopUp>();
     public event Action<AndroidDialogResult> OnComplete;
-    public string title, message, url;
 
     public static AndroidRateUsPopUp Create(string title, string message, string url)
     {
         Console.WriteLine("[dialog] " + title + ": " + message + " (RATED, REMIND or DECLINED)");
-        AndroidRateUsPopUp popUp = new AndroidRateUsPopUp { title = title, message = message, url = url };
+        AndroidRateUsPopUp popUp = new AndroidRateUsPopUp();
         open.Add(popUp);
         return popUp;
     }

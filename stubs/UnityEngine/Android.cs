@@ -1,7 +1,6 @@
 // Stand-in for the device behind the engine's Android bridge (AndroidJNI, AndroidJavaClass):
 // the one plug-in the game calls, a phone-call status, answers the status the host or a test set
 // with CallStatus, and calls back the method it was given on the named object. Not a device.
-using System;
 
 namespace UnityEngine
 {
@@ -10,10 +9,9 @@ namespace UnityEngine
         public static int AttachCurrentThread() { return 0; }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
-        protected readonly string className;
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className, params object[] args) { }
 
         public void CallStatic(string method, params object[] args)
         {
@@ -24,8 +22,6 @@ namespace UnityEngine
         {
             return method == "getCallStatus" ? (T)(object)Device.callStatus : default(T);
         }
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -1,19 +1,16 @@
-// Stand-in for the game engine's audio: sources record what they were asked to play; there is
-// no sound. Not the engine; see README.
-using System.Collections.Generic;
-
+// Stand-in for the game engine's audio: a source knows it was asked to play; there is no sound.
+// Not the engine; see README.
 namespace UnityEngine
 {
     public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
-        public static List<AudioClip> played = new List<AudioClip>();
         public AudioClip clip;
         public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; played.Add(clip); }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 position) { played.Add(c); }
+        public void Play() { isPlaying = true; }
+        public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
     }
 
     public class AudioListener : Behaviour

@@ -1,5 +1,5 @@
-// Stand-in for the game engine's static services (Debug, Time, Input, SystemInfo, Screen,
-// Application, Random, Handheld). Not the engine; see README.
+// Stand-in for the game engine's static services Debug, Time, Input and SystemInfo (the others
+// are in Services.cs). Not the engine; see README.
 using System;
 using System.Collections.Generic;
 
@@ -17,7 +17,7 @@ namespace UnityEngine
         public static float timeScale = 1f;
     }
 
-    public enum KeyCode { None, Escape, Return, Space }
+    public enum KeyCode { Escape }
 
     public static class Input
     {

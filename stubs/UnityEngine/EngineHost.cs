@@ -17,25 +17,14 @@ namespace UnityEngine
         internal static List<Timer> timers = new List<Timer>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static List<MonoBehaviour> building;
-        static string pendingScene;
-        static AsyncOperation pendingOperation;
+        internal static string pendingScene;
+        internal static AsyncOperation pendingOperation;
 
         public static float step = 0.02f;
         public static bool quitRequested;
         public static string loadedScene = "";
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
-
-        // Destroys every object and forgets scene changes, timers and the clock: a new run of the player.
-        public static void Reset()
-        {
-            foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
-            objects.Clear(); destroyQueue.Clear(); timers.Clear();
-            pendingScene = null; pendingOperation = null; quitRequested = false; loadedScene = "";
-            Time.time = 0; Time.timeScale = 1; Time.deltaTime = 0;
-            Input.keysDown.Clear();
-            AudioListener.pause = false;
-        }
 
         public static void LoadScene(string name)
         {
@@ -67,11 +56,6 @@ namespace UnityEngine
             if (!(c is MonoBehaviour b)) return;
             if (building != null) building.Add(b);
             else Wake(b);
-        }
-
-        internal static void Awaken(GameObject root)
-        {
-            foreach (MonoBehaviour b in root.GetComponentsInChildren<MonoBehaviour>()) { b.ResetState(); Wake(b); }
         }
 
         static void Wake(MonoBehaviour b)
@@ -186,7 +170,7 @@ namespace UnityEngine
             }
         }
 
-        static void DestroyNow(Object o)
+        internal static void DestroyNow(Object o)
         {
             if (o.destroyed) return;
             if (o is GameObject g)
@@ -206,23 +190,6 @@ namespace UnityEngine
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }
-        }
-
-        public static void RunFrames(int n) { for (int i = 0; i < n && !quitRequested; i++) Frame(); }
-        public static void RunSeconds(float seconds) { RunFrames((int)Math.Ceiling(seconds / step)); }
-
-        // Runs frames until the condition holds or the given real seconds pass (a frame each
-        // millisecond or so, so that answers from other threads can arrive); true if it held.
-        public static bool RunUntil(Func<bool> condition, float seconds = 10f)
-        {
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (clock.Elapsed.TotalSeconds < seconds && !quitRequested)
-            {
-                if (condition()) return true;
-                Frame();
-                System.Threading.Thread.Sleep(1);
-            }
-            return condition();
         }
 
         // A click (press and release) on the named active object, if its Collider2D is enabled.

@@ -79,7 +79,5 @@ namespace UnityEngine
         {
             EngineHost.Later(time, () => { if (this && gameObject.activeInHierarchy) EngineHost.Call(this, methodName, null, false); }, this, methodName);
         }
-
-        internal void ResetState() { awoken = false; started = false; coroutines = new List<Coroutine>(); }
     }
 }

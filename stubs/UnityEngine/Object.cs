@@ -37,17 +37,6 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.kept = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
-        public static Object Instantiate(Object original)
-        {
-            GameObject source = original is Component c ? c.gameObject : original as GameObject;
-            if (source == null) return original;
-            GameObject copy = source.Clone(null);
-            EngineHost.Awaken(copy);
-            return original is Component ? copy.GetComponent(original.GetType()) : copy;
-        }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return EngineHost.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
@@ -141,22 +130,6 @@ namespace UnityEngine
         {
             return EngineHost.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         }
-
-        internal GameObject Clone(Transform parent)
-        {
-            GameObject copy = new GameObject(name, transform.GetType()) { tag = tag, active = active };
-            copy.transform.parent = parent;
-            copy.transform.CopyFrom(transform);
-            foreach (Component c in components.Where(c => !(c is Transform)))
-            {
-                Component n = (Component)c.Copy();
-                n.gameObject = copy;
-                copy.components.Add(n);
-            }
-            foreach (Transform child in transform.children.ToList())
-                child.gameObject.Clone(copy.transform);
-            return copy;
-        }
     }
 
     public class Component : Object
@@ -169,8 +142,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-
-        internal object Copy() { return MemberwiseClone(); }
     }
 
     public class Behaviour : Component

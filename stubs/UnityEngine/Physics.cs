@@ -29,11 +29,7 @@ namespace UnityEngine
 
     public class CircleCollider2D : Collider2D { }
 
-    public class Collision2D
-    {
-        public GameObject gameObject;
-        public Collider2D collider;
-    }
+    public class Collision2D { }
 
     public class HingeJoint2D : Component
     {
