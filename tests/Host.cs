@@ -98,6 +98,17 @@ public class Host : IDisposable
         return printed.ToString().Split('\n').First(l => l.StartsWith(name)).Trim();
     }
 
+    // What the scripts logged (standard error) while the action ran.
+    public static string Logged(Action action)
+    {
+        TextWriter error = Console.Error;
+        StringWriter log = new StringWriter();
+        Console.SetError(log);
+        try { action(); }
+        finally { Console.SetError(error); }
+        return log.ToString();
+    }
+
     public static string Text(string name)
     {
         GameObject g = GameObject.Find(name);

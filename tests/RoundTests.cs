@@ -33,12 +33,7 @@ public class RoundTests : IDisposable
     public void TheRoundIsSetUpForItsCategory()
     {
         ShowAlphabets.used = null; // as in the program's first round
-        System.IO.TextWriter error = Console.Error;
-        System.IO.StringWriter log = new System.IO.StringWriter();
-        Console.SetError(log);
-        try { Start("EAT OUT", 1234, 3); }
-        finally { Console.SetError(error); }
-        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.DoesNotContain("Exception", Host.Logged(() => Start("EAT OUT", 1234, 3)));
         Assert.Equal("Wheel2", GameObject.Find("WheelSkin").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(2, GameManager.Instance().category.CategoryIndex);
         Assert.Equal(15000, Category.winScore);

@@ -99,12 +99,7 @@ public class ServiceTests : IDisposable
         Shop.AddShield(2);
         Shop.MinusShield();
         Assert.Equal(1, PlayerPrefs.GetInt("shield"));
-        System.IO.TextWriter error = Console.Error;
-        System.IO.StringWriter log = new System.IO.StringWriter();
-        Console.SetError(log);
-        try { Host.Call("Inventory", "RestorePurchase"); }
-        finally { Console.SetError(error); }
-        Assert.Contains("Transactions restored.", log.ToString());
+        Assert.Contains("Transactions restored.", Host.Logged(() => Host.Call("Inventory", "RestorePurchase")));
         Assert.Equal(1, PlayerPrefs.GetInt("shield"));
     }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -14,13 +13,11 @@ public class SlipTests : IDisposable
     [Fact]
     public void ThePhonesCallbackReachesTheBridge()
     {
-        TextWriter error = Console.Error;
-        StringWriter log = new StringWriter();
-        Console.SetError(log);
-        try { Device.CallStatus(2); }
-        finally { Console.SetError(error); Device.CallStatus(0); }
-        Assert.Contains("call status: 2", log.ToString());
-        Assert.DoesNotContain("has no receiver", log.ToString());
+        string log;
+        try { log = Host.Logged(() => Device.CallStatus(2)); }
+        finally { Device.CallStatus(0); }
+        Assert.Contains("call status: 2", log);
+        Assert.DoesNotContain("has no receiver", log);
     }
 
     // Seeded rounds of three players: what each round gave.
