@@ -47,9 +47,11 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Settles seat 0's bankrupt: a held shield is used, else gold goes to 0.
+	/// Settles seat 0's bankrupt: a held shield is used, else gold goes to 0. The turn timer that
+	/// the dialog stopped runs again first, so a computer's spin in the pointer's settling stops it.
 	/// </summary>
 	public void Bankgrupt () {
+		Timer.timerEnabled = true;
 		pointer.Bankgrupt();
 	}
 

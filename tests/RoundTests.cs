@@ -233,10 +233,14 @@ public class RoundTests : IDisposable
         Assert.Equal(1, Player.currentPlayer);
     }
 
-    [Fact]
-    public void BankruptOpensTheShieldDialogWhoseDeclineLeavesNoGold()
+    // Once declined, the next seat's turn is timed again: a human's runs out, a computer's spin is not cut short.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void BankruptOpensTheShieldDialogWhoseDeclineLeavesNoGold(bool singlePlayer)
     {
-        Start("EAT OUT", 5000);
+        AI.singlePlayer = singlePlayer;
+        Start("TOOT LOL", 5000);
         Host.Land("part12a");
         Assert.True(Shown("BuyShieldDialog"));
         Host.RunSeconds(Timer.timeGiven + 1);
@@ -245,6 +249,13 @@ public class RoundTests : IDisposable
         Assert.False(Shown("BuyShieldDialog"));
         Assert.Equal(0f, PlayerPrefs.GetFloat("gold"));
         Assert.Equal(1, Player.currentPlayer);
+        if (singlePlayer)
+        {
+            Assert.True(Pointer.spinning && !Timer.timerEnabled, "the computer's spin is timed");
+            return;
+        }
+        Host.RunSeconds(Timer.timeGiven + 1);
+        Assert.Equal(Host.Text("Player2Name") + " lost a turn! Ann's turn", Message);
     }
 
     [Fact]
