@@ -61,6 +61,9 @@ public class SdkTests : IDisposable
         AAResult again = Call(cb => DrabeRa.Instance.loginAsGuest("app", cb));
         Assert.Equal(aaid, again.value["AAid"]);
         Assert.Equal("Success", again.value["Status"]);
+
+        lock (server.tables) server.Table("member").Add(null); // the server now fails every member lookup
+        Assert.Null(Call(cb => DrabeRa.Instance.loginAsGuest("app", cb)));
     }
 
     [Fact]
@@ -80,6 +83,11 @@ public class SdkTests : IDisposable
         Assert.Equal("Incorrect login information", wrong.value["Error"]);
 
         Assert.Equal("Email address has already been used", SignUp("ann@example.com", "other").value["Error"]);
+
+        // Every aaid the next sign-up can get is taken, so the server refuses to store the member.
+        lock (server.tables) server.Table("member").AddRange(Enumerable.Range(0, 1000).Select(i => new Newtonsoft.Json.Linq.JObject { ["aaid"] = i.ToString("D3") + "2" }));
+        Assert.Equal("Failed", SignUp("bob@example.com", "pw").value["Status"]);
+        Assert.False(DrabeRa.Instance.isLoggedIn());
     }
 
     [Fact]

@@ -85,6 +85,17 @@ namespace SelviNia
 		{
 			try
 			{
+				// A failed lookup is no answer on this device: report it rather than make a new guest.
+				if(response.StatusCode != System.Net.HttpStatusCode.OK)
+				{
+					Debug.Log("checkDeviceCallback " + response.StatusCode + " " + response.Content);
+					requestCompleted = true;
+					DrabeRa.ExecuteOnMainThread.Enqueue(() =>
+						{
+							callbackFunction (result);
+						});
+					return;
+				}
 				JsonDeserializer deserial = new JsonDeserializer();
 				RecordMember recordmember = deserial.Deserialize<RecordMember>(response);
 				Member member = null;
@@ -104,7 +115,7 @@ namespace SelviNia
 
 					//check the appId in the database is updated 
 					bool updateMember = false;
-					if(member.appid == null || !member.appid.Contains(appId))
+					if(member.appid == null || Array.IndexOf(member.appid.Split(','), appId) < 0)
 					{
 						member.appid = StringUtil.appendString(member.appid, appId, ",");
 						updateMember = true;
@@ -178,6 +189,7 @@ namespace SelviNia
 				runNum.id = "1";
 				runNum.count = runnerNumber;
 				updateRunnum(runNum);
+				if(requestCompleted) return;
 
 				String checkDigit = generaterCheckDigit(deviceId).ToString();
 				String aaid = checkDigit + runnerNumber.ToString();
@@ -217,6 +229,7 @@ namespace SelviNia
 			catch(Exception e)
 			{
 				Debug.Log(e.StackTrace);
+				if(requestCompleted) return;
 				requestCompleted = true;
 				DrabeRa.ExecuteOnMainThread.Enqueue(() =>
 					{
@@ -277,6 +290,7 @@ namespace SelviNia
 			catch (Exception e)
 			{
 				Debug.Log(e.StackTrace);
+				if(requestCompleted) return;
 				requestCompleted = true;
 				DrabeRa.ExecuteOnMainThread.Enqueue(() =>
 					{
@@ -321,6 +335,7 @@ namespace SelviNia
 			catch (Exception e)
 			{
 				Debug.Log(e.StackTrace);
+				if(requestCompleted) return;
 				requestCompleted = true;
 				DrabeRa.ExecuteOnMainThread.Enqueue(() =>
 					{

@@ -110,7 +110,7 @@ namespace SelviNia
 				{
 					result = new AAResult();
 					result.value.Add("Status", "Failed");
-					result.value.Add("Error", response.ErrorMessage);
+					result.value.Add("Error", response.ErrorMessage ?? response.StatusDescription);
 					requestCompleted = true;
 					DrabeRa.ExecuteOnMainThread.Enqueue(() =>
 						{
@@ -152,7 +152,7 @@ namespace SelviNia
 
 					//check the appId in the database is updated 
 					bool updateMember = false;
-					if(member.appid == null || !member.appid.Contains(appid))
+					if(member.appid == null || Array.IndexOf(member.appid.Split(','), appid) < 0)
 					{
 						member.appid = StringUtil.appendString(member.appid, appid, ",");
 						updateMember = true;
@@ -217,6 +217,7 @@ namespace SelviNia
 			catch (Exception e)
 			{
 				Debug.Log(e.StackTrace);
+				if(requestCompleted) return;
 				requestCompleted = true;
 				DrabeRa.ExecuteOnMainThread.Enqueue(() =>
 					{

@@ -112,7 +112,7 @@ namespace SelviNia
                 {
                     result = new AAResult();
                     result.value.Add("Status", "Failed");
-                    result.value.Add("Error", response.ErrorMessage);
+                    result.value.Add("Error", response.ErrorMessage ?? response.StatusDescription);
                     this.requestCompleted = true;
                     DrabeRa.ExecuteOnMainThread.Enqueue(() =>
                     {
@@ -207,6 +207,7 @@ namespace SelviNia
                 runNumObj.id = "1";
                 runNumObj.count = currentRunNum;
                 this.updateRunNum(runNumObj);
+                if (this.requestCompleted) return;
 
 
                 this.chkdigit = generateCheckDigit(this.deviceId).ToString();
@@ -248,13 +249,7 @@ namespace SelviNia
                     profilePicId = string.Empty
                 };
 
-
-                this.requestCompleted = true;
-                DrabeRa.ExecuteOnMainThread.Enqueue(() =>
-                {
-                    this.callbackFunction(result);
-                });
-
+                // The result is reported once the server has stored the member (insertMemberCallback).
                 this.insertMember();
                 this.insertAccessLog();
 
@@ -339,6 +334,15 @@ namespace SelviNia
             catch (Exception ex)
             {
                 Debug.Log(ex.StackTrace);
+                ServiceInit.member = null;
+                result = new AAResult();
+                result.value.Add("Status", "Failed");
+                result.value.Add("Error", "Error:" + ex.StackTrace);
+                this.requestCompleted = true;
+                DrabeRa.ExecuteOnMainThread.Enqueue(() =>
+                {
+                    this.callbackFunction(result);
+                });
             }
 
         }//end insertMember
@@ -346,6 +350,18 @@ namespace SelviNia
         public void insertMemberCallback(IRestResponse response)
         {
             Debug.Log("insertMemberCallback " + response.Content);
+            if (response.StatusCode != System.Net.HttpStatusCode.OK)
+            {
+                ServiceInit.member = null;
+                result = new AAResult();
+                result.value.Add("Status", "Failed");
+                result.value.Add("Error", response.ErrorMessage ?? response.StatusDescription);
+            }
+            this.requestCompleted = true;
+            DrabeRa.ExecuteOnMainThread.Enqueue(() =>
+            {
+                this.callbackFunction(result);
+            });
         }//end insertMemberCallback
 
 

@@ -119,6 +119,7 @@ namespace DreamFactory
                     if (request.QueryString["limit"] != null) rows = rows.Take(int.Parse(request.QueryString["limit"]));
                     return new JObject { ["record"] = new JArray(rows) };
                 case "POST":
+                    if (table == "member" && Records(body).Any(r => Table(table).Any(m => (string)m["aaid"] == (string)r["aaid"]))) { status = 400; return Error("Duplicate aaid"); }
                     List<JObject> added = Records(body).Select(r => { if (r["id"] == null && table != "member") r["id"] = (nextId++).ToString(); Table(table).Add(r); return r; }).ToList();
                     return added.Count == 1 && JToken.Parse(body) is JObject o && o["record"] == null ? (JToken)added[0] : new JObject { ["record"] = new JArray(added) };
                 case "PUT":
