@@ -10,8 +10,9 @@ public class Shield : MonoBehaviour {
 
 	void OnEnable()
 	{
-		// Subscribed only while enabled, so a disabled counter is not refreshed.
+		// Subscribed only while enabled, so a counter enabled again catches up on what it missed.
 		Inventory.OnRefreshed += RefreshShieldCount;
+		RefreshShieldCount();
 	}
 
 	void OnDisable()

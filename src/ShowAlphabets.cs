@@ -571,9 +571,6 @@ public class ShowAlphabets : MonoBehaviour
 			}
 		}
 		
-		// The wheel prize covers one pick and is zeroed after every guess.
-		GameUI.currentPrize = 0;
-		
 		// DISABLE ALL CONSONANTS
 		foreach (string v in consonants){
 			SetClickable.Disable(v);
@@ -615,6 +612,9 @@ public class ShowAlphabets : MonoBehaviour
 			}
 		}
 		
+		// The wheel prize covers one pick and is zeroed after every guess, once a win has paid it.
+		GameUI.currentPrize = 0;
+
 		// The shield bonus lasts for one pick, and gold is saved after every pick.
 		GameManager.Instance().bonusShield = false;
 
@@ -660,7 +660,7 @@ public class ShowAlphabets : MonoBehaviour
 			return;
 		}
 		
-		int randomRemain = UnityEngine.Random.Range(0, remaingLetter.Count - 1);
+		int randomRemain = UnityEngine.Random.Range(0, remaingLetter.Count);
 		remaingLetter.RemoveAt(randomRemain);
 
 		for(int i = 0 ; i < remaingLetter.Count; i++)

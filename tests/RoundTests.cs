@@ -160,6 +160,18 @@ public class RoundTests : IDisposable
         Assert.Equal(5000 + 5000, Score(0));
     }
 
+    // Revealing the last letter after a jackpot (here O, bought for 250) pays its prize per tile
+    // for the pick and once more with the win.
+    [Fact]
+    public void AJackpotPaysItsPrizeAgainWhenTheLastLetterIsRevealed()
+    {
+        Start("TOOT", 250);
+        Host.Land("part24");
+        Click("BuyVowel");
+        Click("o");
+        Assert.Equal(2 * 5000 + 5000 + 2 * 5000, Score(0));
+    }
+
     // With this seed the computer spins a prize, picks the last consonant, buys a vowel as none is
     // left, and solves.
     [Fact]
