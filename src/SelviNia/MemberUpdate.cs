@@ -91,7 +91,7 @@ namespace SelviNia
             {
                 result = new AAResult();
                 result.value.Add("Status", "Failed");
-                result.value.Add("Error", "Error:" + response.ErrorMessage);
+                result.value.Add("Error", "Error:" + (response.ErrorMessage ?? response.StatusDescription));
                 this.requestCompleted = true;
                 DrabeRa.ExecuteOnMainThread.Enqueue(() =>
                 {
@@ -173,7 +173,7 @@ namespace SelviNia
             {
                 result = new AAResult();
                 result.value.Add("Status", "Failed");
-                result.value.Add("Error", "Error:" + response.ErrorMessage);
+                result.value.Add("Error", "Error:" + (response.ErrorMessage ?? response.StatusDescription));
                 this.requestCompleted = true;
                 DrabeRa.ExecuteOnMainThread.Enqueue(() =>
                 {
@@ -254,7 +254,7 @@ namespace SelviNia
             {
                 result = new AAResult();
                 result.value.Add("Status", "Failed");
-                result.value.Add("Error", "Error:" + response.ErrorMessage);
+                result.value.Add("Error", "Error:" + (response.ErrorMessage ?? response.StatusDescription));
                 this.requestCompleted = true;
                 DrabeRa.ExecuteOnMainThread.Enqueue(() =>
                 {
@@ -338,7 +338,7 @@ namespace SelviNia
             {
                 result = new AAResult();
                 result.value.Add("Status", "Failed");
-                result.value.Add("Error", "Error:" + response.ErrorMessage);
+                result.value.Add("Error", "Error:" + (response.ErrorMessage ?? response.StatusDescription));
                 this.requestCompleted = true;
                 DrabeRa.ExecuteOnMainThread.Enqueue(() =>
                 {

@@ -161,7 +161,7 @@ namespace SelviNia
                 {
                     result = new AAResult();
                     result.value.Add("Status", "Failed");
-                    result.value.Add("Error", response.ErrorMessage);
+                    result.value.Add("Error", response.ErrorMessage ?? response.StatusDescription);
                     this.requestCompleted = true;
                     DrabeRa.ExecuteOnMainThread.Enqueue(() =>
                     {

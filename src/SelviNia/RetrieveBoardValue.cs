@@ -127,7 +127,7 @@ namespace SelviNia
 				{
 					result = new AAResult();
 					result.value.Add("Status", "Failed");
-					result.value.Add("Error", response.ErrorMessage);
+					result.value.Add("Error", response.ErrorMessage ?? response.StatusDescription);
 					requestCompleted = true;
 					DrabeRa.ExecuteOnMainThread.Enqueue(() => {
 						callbackFunction(result); 

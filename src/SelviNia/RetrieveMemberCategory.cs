@@ -84,7 +84,7 @@ namespace SelviNia
 			{
 				if ((int)response.StatusCode != 200) 
 				{
-					fail(response.ErrorMessage);
+					fail(response.ErrorMessage ?? response.StatusDescription);
 					return;
 				}
 

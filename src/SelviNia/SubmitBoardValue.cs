@@ -178,7 +178,7 @@ namespace SelviNia
 					Debug.Log("submitScoreCallback failed" + response.Content);
 					result = new AAResult();
 					result.value.Add("Status", "Failed");
-					result.value.Add("Error", response.ErrorMessage);
+					result.value.Add("Error", response.ErrorMessage ?? response.StatusDescription);
 					requestCompleted = true;
 					DrabeRa.ExecuteOnMainThread.Enqueue(() => {
 						callbackFunction(result); 

@@ -101,7 +101,7 @@ namespace SelviNia
 			if ((int)response.StatusCode != 200) 
 			{
 				Debug.Log("submitCategoryCallback failed" + response.Content);
-				fail(response.ErrorMessage);
+				fail(response.ErrorMessage ?? response.StatusDescription);
 				return;
 			}
 			result = new AAResult();
