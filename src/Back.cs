@@ -26,7 +26,7 @@ public class Back : MonoBehaviour {
 		}
 		else if (Application.loadedLevelName.Equals ("wheeloffortune")) {
 			if(GameObject.Find ("BuyShieldDialog")){
-				GameManager.Instance().Bankgrupt("ExitBeforeProcessBankgrupt");
+				GameManager.Instance().Bankrupt("ExitBeforeProcessBankrupt");
 			}
 			Reset();
 			Time.timeScale=1;

@@ -50,18 +50,18 @@ public class GameManager : MonoBehaviour {
 	/// Settles seat 0's bankrupt: a held shield is used, else gold goes to 0. The turn timer that
 	/// the dialog stopped runs again first, so a computer's spin in the pointer's settling stops it.
 	/// </summary>
-	public void Bankgrupt () {
+	public void Bankrupt () {
 		Timer.timerEnabled = true;
-		pointer.Bankgrupt();
+		pointer.Bankrupt();
 	}
 
 	/// <summary>
-	/// "ExitBeforeProcessBankgrupt": the player leaves with the Buy Shield dialog open, so the
+	/// "ExitBeforeProcessBankrupt": the player leaves with the Buy Shield dialog open, so the
 	/// bankrupt stands and 0 gold is saved.
 	/// </summary>
-	public void Bankgrupt (string state) {
+	public void Bankrupt (string state) {
 		switch (state) {
-		case "ExitBeforeProcessBankgrupt":
+		case "ExitBeforeProcessBankrupt":
 			GameUI.gold = 0;
 			GameUI.SaveGoldData();
 			break;
@@ -70,7 +70,7 @@ public class GameManager : MonoBehaviour {
 
 	// The Buy Shield dialog's decline button.
 	public void DeclineShield () {
-		Bankgrupt();
+		Bankrupt();
 		buyShieldDialog.SetActive(false);
 	}
 

@@ -225,7 +225,7 @@ public class Inventory : MonoBehaviour {
         switch (action)
         {
             case "shield":
-                GameManager.Instance().Bankgrupt();
+                GameManager.Instance().Bankrupt();
                 Instance().action = string.Empty;
                 Debug.Log("Action " + Instance().action);
                 GameObject.Find("BuyShieldDialog").SetActive(false);

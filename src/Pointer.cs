@@ -264,7 +264,7 @@ public class Pointer : MonoBehaviour
             case 1:
                 conso = consList;
                 // Bankrupt for the human waits on the shield panel or GameManager; solveBtnCtrl
-                // keeps Solve disabled until Bankgrupt clears it.
+                // keeps Solve disabled until Bankrupt clears it.
                 if (Player.currentPlayer == 0 && PlayerPrefs.GetInt("shield") <= 0 )
                 {
                     GameManager.Instance().EnablePanel("BuyShield");     ////BUY SHIELD
@@ -272,10 +272,10 @@ public class Pointer : MonoBehaviour
                 }
                 else if (Player.currentPlayer == 0 && PlayerPrefs.GetInt("shield") > 0)
                 {
-                    GameManager.Instance().Bankgrupt();
+                    GameManager.Instance().Bankrupt();
                     solveBtnCtrl = true;
                 }
-                else { Bankgrupt(); }
+                else { Bankrupt(); }
 
                 break;
 
@@ -483,12 +483,12 @@ public class Pointer : MonoBehaviour
     /// Seat 0 with no shield loses all gold and uses a shield if one is held; temp stays 0 for
     /// other seats, so their label is zeroed.
     /// </summary>
-    public void Bankgrupt()
+    public void Bankrupt()
     {
 
         spinButtonEffect.SetActive(true);
         int temp = 0;
-        Debug.Log("Bankgrupt Function");
+        Debug.Log("Bankrupt Function");
 
         if (Player.currentPlayer == 0 && PlayerPrefs.GetInt("shield")  <= 0)
         {
