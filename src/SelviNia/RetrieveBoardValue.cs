@@ -123,7 +123,7 @@ namespace SelviNia
 			{
 				// Only an exact 200 counts as success. ErrorMessage may be null for an HTTP error
 				// reply.
-				if ((int)response.StatusCode != 200) 
+				if (response.StatusCode != System.Net.HttpStatusCode.OK) 
 				{
 					result = new AAResult();
 					result.value.Add("Status", "Failed");

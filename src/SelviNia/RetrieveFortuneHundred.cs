@@ -114,7 +114,7 @@ namespace SelviNia
 		{
 			try
 			{
-				if ((int)response.StatusCode != 200) 
+				if (response.StatusCode != System.Net.HttpStatusCode.OK) 
 				{
 					result = new AAResult();
 					result.value.Add("Status", "Failed");

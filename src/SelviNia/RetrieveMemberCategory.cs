@@ -82,7 +82,7 @@ namespace SelviNia
 		{
 			try
 			{
-				if ((int)response.StatusCode != 200) 
+				if (response.StatusCode != System.Net.HttpStatusCode.OK) 
 				{
 					fail(response.ErrorMessage ?? response.StatusDescription);
 					return;

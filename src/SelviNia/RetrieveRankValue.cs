@@ -137,7 +137,7 @@ namespace SelviNia
 			{
 				// This line logs the raw reply body.
 				Debug.Log("2"+response.Content);
-				if ((int)response.StatusCode != 200) 
+				if (response.StatusCode != System.Net.HttpStatusCode.OK) 
 				{
 					result = new AAResult();
 					result.value.Add("Status", "Failed");

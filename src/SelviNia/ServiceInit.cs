@@ -53,7 +53,7 @@ namespace SelviNia
 			AAResult result;
 			try
 			{
-				if((int)response.StatusCode != 200)
+				if(response.StatusCode != System.Net.HttpStatusCode.OK)
 				{
 					Debug.Log("Session login failed " + response.Content);
 					result = failed("Error: Session not initiated");

@@ -172,7 +172,7 @@ namespace SelviNia
 			try
 			{
 				// Only an exact 200 counts as success. The reply body is not parsed on success.
-				if ((int)response.StatusCode != 200) 
+				if (response.StatusCode != System.Net.HttpStatusCode.OK) 
 				{
 					Debug.Log("submitScoreCallback failed");
 					Debug.Log("submitScoreCallback failed" + response.Content);

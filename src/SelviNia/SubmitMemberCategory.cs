@@ -98,7 +98,7 @@ namespace SelviNia
 
 		public void submitCategoryCallback(IRestResponse response)
 		{
-			if ((int)response.StatusCode != 200) 
+			if (response.StatusCode != System.Net.HttpStatusCode.OK) 
 			{
 				Debug.Log("submitCategoryCallback failed" + response.Content);
 				fail(response.ErrorMessage ?? response.StatusDescription);
