@@ -128,7 +128,7 @@ public class AI : MonoBehaviour {
 	{
 		// Example: 6 of 8 tiles revealed gives 75, so in category 1 the computer solves when 75 is
 		// above a random threshold from 70 to 89.
-		float percent = ((float)ShowAlphabets.currentSolved/(float)CreateTiles.wordLength)*100;
+		float percent = ((float)ShowAlphabets.currentSolved/CreateTiles.wordLength)*100;
 		Debug.Log ("Current Solved "+ShowAlphabets.currentSolved);
 		Debug.Log ("Words Length"+CreateTiles.wordLength);
 		Debug.Log ("Percent Solved "+percent);

@@ -7,9 +7,9 @@ public class Active : MonoBehaviour {
 	/// </summary>
 	public void Activate(){
 		NoNetworkPanel.SetActive(true);
-		if(global::Inventory.Instance().action.Equals("shield"))
+		if(Inventory.Instance().action.Equals("shield"))
 		{
-			global::Inventory.Instance().action = string.Empty;
+			Inventory.Instance().action = string.Empty;
 		}
 	} 
 }

@@ -11,7 +11,7 @@ public class Score : MonoBehaviour
         // Update the leaderboard score
 		SA_Singleton<GooglePlayManager>.instance.SubmitScoreById (LEADERBOARD_ID, (long)PlayerPrefs.GetFloat("gold"));
         Debug.Log("Updating the leaderboard score");
-		((Text)GetComponent<UnityEngine.UI.Text>()).text= PlayerPrefs.GetFloat("gold").ToString("n0");
+		GetComponent<Text>().text= PlayerPrefs.GetFloat("gold").ToString("n0");
     }
 	void OnEnable()
 	{
@@ -28,7 +28,7 @@ public class Score : MonoBehaviour
         // Update the leaderboard score
         SA_Singleton<GooglePlayManager>.instance.SubmitScoreById (LEADERBOARD_ID, (long)PlayerPrefs.GetFloat("gold"));
         Debug.Log("GPGS__Updating the leaderboard score");
-		((Text)GetComponent<UnityEngine.UI.Text>()).text= PlayerPrefs.GetFloat("gold").ToString("n0");
+		GetComponent<Text>().text= PlayerPrefs.GetFloat("gold").ToString("n0");
 	}
 
 

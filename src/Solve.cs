@@ -65,7 +65,7 @@ public class Solve : MonoBehaviour {
 			if (Player.currentPlayer == 0)
 			{
 				// Only player 0's gold is saved, as a float under "gold".
-				PlayerPrefs.SetFloat("gold", (float)(goldCurrency));
+				PlayerPrefs.SetFloat("gold", goldCurrency);
 				if(GameManager.Instance().bonusShield)
 				{
 					Inventory.Instance().AddShield(1);

@@ -191,7 +191,7 @@ namespace SelviNia
 				updateRunnum(runNum);
 				if(requestCompleted) return;
 
-				String checkDigit = generaterCheckDigit(deviceId).ToString();
+				String checkDigit = generaterCheckDigit(deviceId);
 				String aaid = checkDigit + runnerNumber.ToString();
 
 				result = new AAResult();

@@ -210,7 +210,7 @@ namespace SelviNia
                 if (this.requestCompleted) return;
 
 
-                this.chkdigit = generateCheckDigit(this.deviceId).ToString();
+                this.chkdigit = generateCheckDigit(this.deviceId);
                 this.aaid = this.chkdigit + currentRunNum.ToString();
 
                 string displayname = string.Empty;
