@@ -215,8 +215,7 @@ public class AI : MonoBehaviour {
 		if(tempArray.Count > 0)
 		{
 
-			string returnValue = tempArray[Random.Range(0,tempArray.Count)].ToString();
-			return returnValue;
+			return tempArray[Random.Range(0,tempArray.Count)].ToString();
 		}
 		else
 		{

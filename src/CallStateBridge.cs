@@ -43,8 +43,7 @@ public class CallStateBridge : MonoBehaviour {
 			
 	public int CheckCallStatus() 
 	{
-		int status = jc.CallStatic<int>("getCallStatus");
-		return status;
+		return jc.CallStatic<int>("getCallStatus");
 	}
 
 }

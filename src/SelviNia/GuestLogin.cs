@@ -381,10 +381,7 @@ namespace SelviNia
 
 		public static string generaterCheckDigit( string idWithoutCheckdigit )
 		{
-			System.Random rnd = new System.Random();
-			string checkdigit =  rnd.Next( 1000 ).ToString( "D3" );
-
-			return checkdigit;
+			return new System.Random().Next( 1000 ).ToString( "D3" );
 		}
 
 	}

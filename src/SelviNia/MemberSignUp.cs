@@ -419,9 +419,7 @@ namespace SelviNia
 
         public static string generateCheckDigit(string idWithoutCheckdigit)
         {
-            System.Random checkdigit = new System.Random();
-            string checkdigitStr = checkdigit.Next(1000).ToString("D3");
-            return checkdigitStr;
+            return new System.Random().Next(1000).ToString("D3");
         }
     }
 }
