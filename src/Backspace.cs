@@ -53,7 +53,7 @@ public class Backspace : MonoBehaviour {
 
 			// The next input position becomes the tile after the last one still filled.
 			ShowAlphabets.solve_counter=charCounter+1;
-			ShowAlphabets.i=charCounter+1;
+			ShowAlphabets.solve_index=charCounter+1;
 			Debug.Log ("SolveCounter "+ShowAlphabets.solve_counter);
 
 			foreach(var text in CreateTiles.spawnedText)

@@ -122,8 +122,8 @@ public class Load : MonoBehaviour {
         {
             PlayerPrefs.SetInt("DailyBonusSpinned", 0);
         } else {
-            System.DateTime enumOld = System.Convert.ToDateTime(PlayerPrefs.GetString("sysTime"));
-            System.TimeSpan diff = System.DateTime.Now.Subtract(enumOld);
+            System.DateTime savedTime = System.Convert.ToDateTime(PlayerPrefs.GetString("sysTime"));
+            System.TimeSpan diff = System.DateTime.Now.Subtract(savedTime);
             Debug.Log("Different " + diff.Days);
             if(diff.Days > 0) {
                 Debug.Log("Gain Spin");

@@ -71,7 +71,7 @@ public class Pointer : MonoBehaviour
 
             Player.currentProcess = false;
             ShowAlphabets.solve_counter = 0;
-            ShowAlphabets.i = 0;
+            ShowAlphabets.solve_index = 0;
 
             AfterTurn();
         }
@@ -480,14 +480,14 @@ public class Pointer : MonoBehaviour
     }
 
     /// <summary>
-    /// Seat 0 with no shield loses all gold and uses a shield if one is held; temp stays 0 for
+    /// Seat 0 with no shield loses all gold and uses a shield if one is held; goldLeft stays 0 for
     /// other seats, so their label is zeroed.
     /// </summary>
     public void Bankrupt()
     {
 
         spinButtonEffect.SetActive(true);
-        int temp = 0;
+        int goldLeft = 0;
         Debug.Log("Bankrupt Function");
 
         if (Player.currentPlayer == 0 && PlayerPrefs.GetInt("shield")  <= 0)
@@ -496,12 +496,12 @@ public class Pointer : MonoBehaviour
         }
         else if (Player.currentPlayer == 0 && PlayerPrefs.GetInt("shield") > 0)
         {
-            temp = (int)GameUI.gold;
+            goldLeft = (int)GameUI.gold;
             Inventory.Instance().MinusShield();
         }
 
       
-        scores[Player.currentPlayer].text = temp.ToString("n0");
+        scores[Player.currentPlayer].text = goldLeft.ToString("n0");
 
         Player.currentPlayer++;
        

@@ -26,7 +26,7 @@ public class SetClickable : MonoBehaviour {
 	/// </summary>
 	public static bool isEnable(string ObjectName)
 	{
-		GameObject	ObjDisabled	=GameObject.Find(ObjectName);
-		return ObjDisabled.GetComponent<Collider2D>().isActiveAndEnabled;			
+		GameObject	ObjChecked	=GameObject.Find(ObjectName);
+		return ObjChecked.GetComponent<Collider2D>().isActiveAndEnabled;			
 	}
 }

@@ -22,7 +22,7 @@ public class ShowAlphabets : MonoBehaviour
 	public static bool freeplay 				= false;
 	public static bool hasPickAlphs 			= false;
 	public static bool LengthConsonant  		= false;
-	public static int i 						= 0;
+	public static int solve_index 				= 0;
 	public static int vowel_counter				= 0;
 	public static int cons_counter 				= 0;
 	public static int solve_counter 			= 0;
@@ -44,7 +44,7 @@ public class ShowAlphabets : MonoBehaviour
 	{
 		freeplay 				= false;
 		hasPickAlphs 			= false;
-		i						= 0;
+		solve_index				= 0;
 		vowel_counter			= 0;
 		cons_counter			= 0;
 		solve_counter 			= 0;
@@ -136,24 +136,24 @@ public class ShowAlphabets : MonoBehaviour
 
 		if (solve_counter < CreateTiles.spawnedText.Count) 
 		{
-			Debug.Log("I "+ i);
+			Debug.Log("I "+ solve_index);
 
-			// Moves i past revealed tiles up to the next hidden one, but never past the last text
+			// Moves solve_index past revealed tiles up to the next hidden one, but never past the last text
 			// index.
-			while(CreateTiles.spawnedBlock[i].transform.rotation.y != 1)
+			while(CreateTiles.spawnedBlock[solve_index].transform.rotation.y != 1)
 			{
-				Solve.solve_enter = Solve.solve_enter + CreateTiles.spawnedBlock[i].name[0];
+				Solve.solve_enter = Solve.solve_enter + CreateTiles.spawnedBlock[solve_index].name[0];
 				
-				if(i == CreateTiles.spawnedText.Count - 1) break;
+				if(solve_index == CreateTiles.spawnedText.Count - 1) break;
 				
-				i++;
+				solve_index++;
 			}
 
-			int nextCounter = i + 1;
+			int nextCounter = solve_index + 1;
 			Debug.Log("Next Counter " + nextCounter);
 
 			// Collects the revealed tiles that follow this blank, scanning back from the end until
-			// a hidden tile. Example: 6 tiles, i = 2, tiles 3 to 5 revealed gives differentCounter
+			// a hidden tile. Example: 6 tiles, solve_index = 2, tiles 3 to 5 revealed gives differentCounter
 			// 3 and 3 collected, so this blank is treated as the last and solve_counter jumps to
 			// the end.
 			for(int m = CreateTiles.spawnedBlock.Count - 1; m >= nextCounter; m--)
@@ -182,10 +182,10 @@ public class ShowAlphabets : MonoBehaviour
 			}
 
 			Solve.solve_enter = Solve.solve_enter + name;
-			solve_counter = i;
+			solve_counter = solve_index;
 			CreateTiles.spawnedText[solve_counter].GetComponent<TextMesh>().text = name.ToUpper();
 			solve_counter++;
-			i++;
+			solve_index++;
 
 			if(differentCounter == nextSolvedAlphabet.Count)
 			{
@@ -203,12 +203,12 @@ public class ShowAlphabets : MonoBehaviour
 			
 			//THIS FIX THE BUG WHICH IS SOLVE PRESSED FIRST REMAINING TEXT NOT DISPLAY
 			
-			while( i < CreateTiles.spawnedBlock.Count)
+			while( solve_index < CreateTiles.spawnedBlock.Count)
 			{
-				if(CreateTiles.spawnedBlock[i].transform.rotation.y != 1)
+				if(CreateTiles.spawnedBlock[solve_index].transform.rotation.y != 1)
 				{
-					Solve.solve_enter = Solve.solve_enter + CreateTiles.spawnedBlock[i].name[0];
-					i = i + 1;
+					Solve.solve_enter = Solve.solve_enter + CreateTiles.spawnedBlock[solve_index].name[0];
+					solve_index = solve_index + 1;
 				}
 				else
 					break;
@@ -628,7 +628,7 @@ public class ShowAlphabets : MonoBehaviour
 	/// </summary>
 	public static void RemainingLetterFromWords()
 	{
-		List<string> remaingLetter = new List<string> ();
+		List<string> remainingLetters = new List<string> ();
 
 		for(int i=0; i < CreateTiles.spawnedBlock.Count; i++)
 		{
@@ -636,36 +636,36 @@ public class ShowAlphabets : MonoBehaviour
 			Debug.Log("Spawn Block name "+CreateTiles.spawnedBlock[i].name+" "+CreateTiles.spawnedBlock[i].transform.rotation);
 			if(CreateTiles.spawnedBlock[i].transform.rotation.y == 1)
 			{
-				if(remaingLetter.Count == 0)
+				if(remainingLetters.Count == 0)
 				{
-					remaingLetter.Add(CreateTiles.spawnedBlock[i].name[0].ToString().ToLower());
+					remainingLetters.Add(CreateTiles.spawnedBlock[i].name[0].ToString().ToLower());
 				}
 				else
 				{
-					for(int j=0; j < remaingLetter.Count; j++)
+					for(int j=0; j < remainingLetters.Count; j++)
 					{
-						if(!remaingLetter.Contains(CreateTiles.spawnedBlock[i].name[0].ToString().ToLower()))
+						if(!remainingLetters.Contains(CreateTiles.spawnedBlock[i].name[0].ToString().ToLower()))
 						{
-							remaingLetter.Add(CreateTiles.spawnedBlock[i].name[0].ToString().ToLower());
+							remainingLetters.Add(CreateTiles.spawnedBlock[i].name[0].ToString().ToLower());
 						}
 					}
 				}
 			}
 		}
 
-		Debug.Log("Remain Letter " + remaingLetter.Count);
-		if(remaingLetter.Count == 1)
+		Debug.Log("Remain Letter " + remainingLetters.Count);
+		if(remainingLetters.Count == 1)
 		{
 			GameUI.currentPrize = 5000;
 			return;
 		}
 		
-		int randomRemain = UnityEngine.Random.Range(0, remaingLetter.Count);
-		remaingLetter.RemoveAt(randomRemain);
+		int randomRemain = UnityEngine.Random.Range(0, remainingLetters.Count);
+		remainingLetters.RemoveAt(randomRemain);
 
-		for(int i = 0 ; i < remaingLetter.Count; i++)
+		for(int i = 0 ; i < remainingLetters.Count; i++)
 		{
-			RandomShowAlphabetAtStart(remaingLetter[i]);
+			RandomShowAlphabetAtStart(remainingLetters[i]);
 		}
 	}
 

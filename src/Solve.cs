@@ -130,7 +130,7 @@ public class Solve : MonoBehaviour {
 		}
 		// The next solve attempt starts from the first tile, and the shield bonus is spent either
 		// way.
-		ShowAlphabets.i = 0;
+		ShowAlphabets.solve_index = 0;
 		GameManager.Instance().bonusShield = false;
 		
 	}
